@@ -551,7 +551,7 @@ namespace ABMServer.OLAP.SSAS
                     this._amoCube.Name = this._name;
                     this._amoCube.Description = this._name;
                     // Do measure groups
-                    String strMeasureGroupName = this.com_cube.Name;
+                    strMeasureGroupName = this.com_cube.Name;
                     this._measure_group = this._amoCube.MeasureGroups.Add(strMeasureGroupName, strMeasureGroupName);
 
                     List<Context> context = this.com_cube.Contexts;
@@ -660,7 +660,7 @@ namespace ABMServer.OLAP.SSAS
             {
                 // A failed add is recorded against the context as not in the cube, together with
                 // the exception, and is not rethrown, so the other contexts carry on.
-                Parent.SetCubeContextStatus(Convert.ToInt32(this._comCube.Id), context.PeriodId, context.ScenarioId, ECubeStatus.eNotInCube, ex);
+                Parent.SetCubeContextStatus(this._comCube.ItemId, context.PeriodId, context.ScenarioId, ECubeStatus.eNotInCube, ex);
             }
 
         }

@@ -10,12 +10,12 @@ namespace ABMServer.OLAP.SSAS
         {
         }
 
-        public RC(Microsoft.AnalysisServices.Cube cube, ABMServer.OLAP.DB db)
+        public RC(Microsoft.AnalysisServices.Cube cube, DB db)
             : base(cube, db)
         {
         }
 
-        public RC(ABMServer.XML.CubeCommand.Cube cube, ABMServer.OLAP.DB db)
+        public RC(ABMServer.XML.CubeCommand.Cube cube, DB db)
             : base(cube, db)
         {
         }
@@ -133,12 +133,12 @@ namespace ABMServer.OLAP.SSAS
         {
         }
 
-        public SSC(Microsoft.AnalysisServices.Cube cube, ABMServer.OLAP.DB db)
+        public SSC(Microsoft.AnalysisServices.Cube cube, DB db)
             : base(cube, db)
         {
         }
 
-        public SSC(ABMServer.XML.CubeCommand.Cube cube, ABMServer.OLAP.DB db)
+        public SSC(ABMServer.XML.CubeCommand.Cube cube, DB db)
             : base(cube, db)
         {
         }

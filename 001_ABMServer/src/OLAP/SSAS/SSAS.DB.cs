@@ -350,7 +350,12 @@ namespace ABMServer.OLAP.SSAS
                 percent_range = 10;
                 percent_boost = 90;
                 i = 0;
-                item_count = to_process.Count; ;
+                item_count = 0;
+                // Cube progress is reported once per context, not once per cube.
+                foreach (Cube cube in to_process)
+                {
+                    item_count += cube.com_cube.Contexts.Count;
+                }
                 foreach (Cube cube in to_process)
                 {
                     if (OLAPControl.CommandStatus == "eCmdCancelling") { break; }

@@ -175,7 +175,7 @@ namespace ABMServer.OLAP.SSAS
                 return null;
             Database db = _amoServer.Databases[DBName];
             List<string> ss = new List<string>();
-            foreach (Cube cube in db.Cubes)
+            foreach (Microsoft.AnalysisServices.Cube cube in db.Cubes)
                 ss.Add(cube.Name);
             return ss;
         }
@@ -197,6 +197,7 @@ namespace ABMServer.OLAP.SSAS
                 {
                     d.amoDB.Drop();
                     _amoServer.Databases.Remove(d.amoDB);
+                    _dbs.Remove(d.Name);
                 }
                 // Update runs even when the database was kept, sending the cube deletions to the
                 // server.
@@ -214,6 +215,7 @@ namespace ABMServer.OLAP.SSAS
             {
                 d.amoDB.Drop();
                 _amoServer.Databases.Remove(d.amoDB);
+                _dbs.Remove(d.Name);
                 _amoServer.Update();
             }
         }
