@@ -76,7 +76,7 @@ namespace dbupgrade
         /// An existing file is deleted first, then the text is written in the system's default ANSI
         /// code page.
         /// </summary>
-        void WriteDbSetupConfigToFile(string strDbSetupConfig)
+        internal void WriteDbSetupConfigToFile(string strDbSetupConfig)
         {
             string strDbSetupConfigFile = DbLocals.GetDbScriptsPath(DbLocals.DB_NAME_SQLSERVER) + DbLocals.DB_NAME_SQLSERVER + DbLocals.CONFIG_FILE_NAME;
             FileInfo argConfigFile = new FileInfo(strDbSetupConfigFile);
@@ -101,7 +101,7 @@ namespace dbupgrade
             }
         }
 
-        private string ReadDbSetupConfigFromFile()
+        internal string ReadDbSetupConfigFromFile()
         {
             string strDbSetupConfigFile = DbLocals.GetDbScriptsPath(DbLocals.DB_NAME_SQLSERVER) + DbLocals.DB_NAME_SQLSERVER + DbLocals.CONFIG_FILE_NAME;
             string strDbConfig = String.Empty;

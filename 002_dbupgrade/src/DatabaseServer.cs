@@ -1027,7 +1027,7 @@ namespace dbupgrade
 						UpgradeCubeConfiguraions();
 
                         // only drop cube entries if we are using SAS OLAP and NOT SSAS
-                        if (metaServer.AreWeUsingSASOLAP()) {
+                        if (metaServer != null && metaServer.AreWeUsingSASOLAP()) {
                             m_oDb.RemoveCubeEntries(GetDbSettings().GetModelConnectionString());
                         }
 					}
@@ -1276,7 +1276,7 @@ namespace dbupgrade
                 string sasOLAPInputGenerator_bolAggregation_Value = "1";
                 string sasOLAPInputGenerator_txtBuildOptions_Value = "";
                 string sasOLAPInputGenerator_txtOlapOptions_Value = "";
-                string sasOLAPInputGenerator_txtServerLocation_Value = metaServer.GetDefaultMetadataPathForCubes();
+                string sasOLAPInputGenerator_txtServerLocation_Value = metaServer == null ? "" : metaServer.GetDefaultMetadataPathForCubes();
                 string cubeTypeValue = "RC";
                 string cubeVersion = "8.4";
 

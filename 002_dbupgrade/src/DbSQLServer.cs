@@ -358,6 +358,16 @@ namespace dbupgrade
             }
         }
 
+        /// <summary>
+        /// Writes the configuration file that cDbHelpers reads: the connection string with the
+        /// settings and versions of this database.
+        /// </summary>
+        protected override void SaveConnectionString(string strConn)
+        {
+            GetDbSettings().WriteDbSetupConfigToFile(new cDbHelpers().BuildConfiguration(GetDbSettings(), strConn,
+                DbLocals.GetNewSchemaVersion(DbLocals.DB_NAME_SQLSERVER).String(), GetABMDbVersion()));
+        }
+
         protected override string GetABMDbVersion()
         {
             DbVersion dbVersion = new DbVersion();

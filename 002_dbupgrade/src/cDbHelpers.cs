@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.IO;
+using System.Xml;
 
 namespace dbupgrade
 {
@@ -128,9 +129,38 @@ namespace dbupgrade
         //---------------------------------------------------------------------
         // Private Methods
         //---------------------------------------------------------------------
+        /// <summary>
+        /// Reads the tag from the configuration file that exists, SQL Server's first.
+        /// </summary>
         private string GetValueFromConfiguration(string strTagName)
 		{
-            return "";
+			XmlDocument oConfig = new XmlDocument();
+			if (new DbSQLServerSettings().IsConfigurationExists(EDbType.eDbSQLServer))
+				oConfig.LoadXml(new DbSQLServerSettings().ReadDbSetupConfigFromFile());
+			else
+				oConfig.LoadXml(new DbOracleSettings().ReadDbSetupConfigFromFile());
+			XmlElement oValue = oConfig.DocumentElement[strTagName];
+			return oValue == null ? "" : oValue.InnerText;
+		}
+
+		/// <summary>
+		/// The configuration file's text: one element per tag, holding the connection string, the
+		/// versions and the values of the settings.
+		/// </summary>
+		internal string BuildConfiguration(DbSettings oSettings, string strConn, string strABMVersion, string strDbVersion)
+		{
+			string[,] values = {
+				{ TEXT_CONN_STRING, strConn }, { TEXT_ABM_SERVER, oSettings.GetServerName() },
+				{ TEXT_SERVER_LOGIN, oSettings.ServerLogin }, { TEXT_ABM_LOGIN, oSettings.ABMLogin },
+				{ TEXT_ABM_ADMIN_DB_NAME, oSettings.AdminDbName }, { TEXT_ABM_MODEL_DB_NAME, oSettings.ModelDbName },
+				{ TEXT_ABM_SCHEMA, oSettings.GetABMSchema() }, { TEXT_NET8_ALIAS, oSettings.GetAlias() },
+				{ TEXT_SID, oSettings.GetSID() }, { TEXT_DIALECT, oSettings.DbName },
+				{ TEXT_ABM_VERSION, strABMVersion }, { TEXT_ABM_DB_VERSION, strDbVersion } };
+			XmlDocument oConfig = new XmlDocument();
+			oConfig.AppendChild(oConfig.CreateElement("configuration"));
+			for (int i = 0; i < values.GetLength(0); i++)
+				oConfig.DocumentElement.AppendChild(oConfig.CreateElement(values[i, 0])).InnerText = values[i, 1] ?? "";
+			return oConfig.OuterXml;
 		}
 	}
 }
