@@ -126,6 +126,7 @@ namespace BackEnd.Tests
 
             control.AddUsers(0, "JobUsers", @"EXAMPLE\carol", "Profitability");
             control.RemoveUsers(0, "JobUsers", Alice.ToUpper(), "Profitability;ActivityCost");
+            control.Connect("localhost");
 
             Assert.Equal(Bob + @";EXAMPLE\carol", control.GetAuthorizedUsers(0, "JobUsers", "Profitability"));
             Assert.Equal(Bob, control.GetAuthorizedUsers(0, "JobUsers", "ActivityCost"));
@@ -161,9 +162,10 @@ namespace BackEnd.Tests
 
             control.DeleteAllCubes(0, "JobDeleteAll");
 
+            Assert.Equal(0, control.GetCubeState(0, "JobDeleteAll", "ActivityCost"));
+            control.Connect("localhost");
             Assert.False(control.OLAPDatabaseExits("JobDeleteAll"));
             Assert.Null(control.ListCubes("JobDeleteAll"));
-            Assert.Equal(0, control.GetCubeState(0, "JobDeleteAll", "ActivityCost"));
         }
 
         [Fact]

@@ -87,7 +87,8 @@ namespace BackEnd.Tests
             }
             finally
             {
-                Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\SAS Institute Inc.", false);
+                Registry.LocalMachine.DeleteSubKeyTree(AbmKey + @"\OLAPServer", false);
+                Registry.LocalMachine.DeleteSubKeyTree(AbmKey + @"\OLAP", false);
             }
             Assert.Equal(15, OLAPControl.GetCubeAggLimit());
         }

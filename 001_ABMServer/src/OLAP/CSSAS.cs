@@ -296,7 +296,8 @@ namespace ABMServer.OLAP
         }
 
         /// <summary>
-        /// Connects to the named server; throws when it can't be reached.
+        /// Connects to the named server. The first connection throws when the server can't be
+        /// reached; a later one that fails leaves IsConnected false.
         /// </summary>
         public override void Connect(string ServerName)
         {
