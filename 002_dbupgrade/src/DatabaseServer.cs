@@ -339,7 +339,7 @@ namespace dbupgrade
             this.label1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
             this.label1.Location = new System.Drawing.Point(16, 199);
             this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(89, 12);
+            this.label1.Size = new System.Drawing.Size(89, 16);
             this.label1.TabIndex = 15;
             this.label1.Text = "Admin &Database:";
             // 

@@ -88,6 +88,8 @@ namespace dbupgrade
 			// 
 			// ServerWizard
 			// 
+			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.ClientSize = new System.Drawing.Size(686, 555);
 			this.Controls.Add(this.page);
 			this.Controls.Add(this.txtStatus);
