@@ -105,8 +105,8 @@ namespace dbupgrade
 		/// <summary>
 		/// Error texts. The callers replace &lt;&lt;&gt;&gt; with the name or value in question.
 		/// </summary>
-		public const string ERR_DB_NOT_EXISTS = "The Activity-Based Management database does not exist.";
-		public const string ERR_INVALID_DB = "The Activity-Based Management database is not valid.";
+		public const string ERR_DB_NOT_EXISTS = "The ABM database does not exist.";
+		public const string ERR_INVALID_DB = "The ABM database is not valid.";
 		public const string ERR_DATABASE_HAS_LATER_VERSION = "The database has a later schema version than this upgrade.";
 		public const string ERR_STR_INVALID_SERVER_NAME = "Invalid server name '<<>>'. Enter a valid server name.";
 		public const string ERR_STR_INVALID_DOMAIN_USER = "A domain user can't be used as server login. Log in using your current credentials instead.";
