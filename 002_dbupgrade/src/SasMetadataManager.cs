@@ -501,6 +501,9 @@ namespace dbupgrade
 
 		private void SearchTextStore ()
 		{
+			// Without a connection (Connect failed) the defaults stay: no cube folder, not SAS OLAP.
+			if (omi == null)
+				return;
 			const string ruleName = "Private Configuration Properties";
 			// Now get the actual TextStore SAS metadata objects that implement the metadata rule
 			string selection = "<XMLSelect search=\"*[@Name='" + ruleName + "'][Objects/SoftwareComponent[@Name='Activity-Based Mgmt 8.4']]\"/>";
