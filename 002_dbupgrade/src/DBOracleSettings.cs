@@ -625,7 +625,7 @@ namespace dbupgrade
         /// An existing file is deleted first, and the text is then written in the system's default
         /// ANSI code page, not UTF-8.
         /// </summary>
-        void WriteDbSetupConfigToFile(string strDbSetupConfig)
+        internal void WriteDbSetupConfigToFile(string strDbSetupConfig)
         {
             string strDbSetupConfigFile = DbLocals.GetDbScriptsPath(DbLocals.DB_ORACLE) + DbLocals.DB_ORACLE + DbLocals.CONFIG_FILE_NAME;
             FileInfo argConfigFile = new FileInfo(strDbSetupConfigFile);

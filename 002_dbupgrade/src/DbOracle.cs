@@ -96,6 +96,21 @@ namespace dbupgrade
 			return oSchemaVersion;
 		}
 
+		/// <summary>
+		/// Writes the configuration file that cDbHelpers reads: the admin connection string with
+		/// the settings and versions of this schema.
+		/// </summary>
+		protected override void SaveConnectionString()
+		{
+			SaveConnectionString(m_oDbSettings.GetConnectionString(DbLocals.EDbCategory.eDbAdmin));
+		}
+
+		protected override void SaveConnectionString(string strConn)
+		{
+			m_oDbSettings.WriteDbSetupConfigToFile(new cDbHelpers().BuildConfiguration(m_oDbSettings, strConn,
+				DbLocals.GetNewSchemaVersion(DbLocals.DB_ORACLE).String(), GetSchemaVersion(DbLocals.EDbCategory.eDbAdmin).String()));
+		}
+
 		protected override void InstallColumnLayouts()
 		{
 			string strLayoutPath = DbLocals.GetCurrentPath() + "..\\SystemColumnLayouts";

@@ -31,6 +31,56 @@ namespace BackEnd.Tests
 			}
 		}
 
+		/// <summary>DbOracle after an upgrade; the installed schema version is given instead of queried.</summary>
+		private class UpgradedOracle : DbOracle
+		{
+			public UpgradedOracle(DbSettings settings) : base(ref settings) { }
+
+			public override DbVersion GetSchemaVersion(DbLocals.EDbCategory eType)
+			{
+				return DbLocals.GetNewSchemaVersion(DbLocals.DB_ORACLE);
+			}
+
+			public void Save()
+			{
+				SaveConnectionString();
+			}
+		}
+
+		/// <summary>
+		/// Without SQL Server's configuration cDbHelpers reads Oracle's, which DbOracle saves.
+		/// </summary>
+		[Fact]
+		public void WhatOracleSavesCDbHelpersReadsBackWhenItIsTheOnlyConfiguration()
+		{
+			DbOracleSettings settings = new DbOracleSettings();
+			settings.SetAlias("ABMNET");
+			settings.SetABMSchema("ABMSCHEMA");
+			settings.SetABMSchemaPwd("secret");
+			DirectoryInfo scripts = new DirectoryInfo(DbLocals.GetCurrentPath() + "DbScripts");
+			bool bShipped = scripts.Exists;
+			Directory.CreateDirectory(DbLocals.GetDbScriptsPath(DbLocals.DB_ORACLE));
+			string strFile = DbLocals.GetDbScriptsPath(DbLocals.DB_ORACLE) + DbLocals.DB_ORACLE + DbLocals.CONFIG_FILE_NAME;
+			try
+			{
+				Assert.False(File.Exists(DbLocals.GetDbScriptsPath(DbLocals.DB_NAME_SQLSERVER) + DbLocals.DB_NAME_SQLSERVER + DbLocals.CONFIG_FILE_NAME));
+				new UpgradedOracle(settings).Save();
+
+				cDbHelpers helpers = new cDbHelpers();
+				Assert.Equal(settings.GetConnectionString(DbLocals.EDbCategory.eDbAdmin), helpers.GetConnectionString());
+				Assert.Equal("ABMNET", helpers.GetABMAlias());
+				Assert.Equal("ABMSCHEMA", helpers.GetABMSchemaName());
+				Assert.Equal("1.50", helpers.GetABMDbVersion());
+			}
+			finally
+			{
+				if (bShipped)
+					File.Delete(strFile);
+				else
+					scripts.Delete(true);
+			}
+		}
+
 		[Fact]
 		public void WhatTheDbSavesCDbHelpersReadsBack()
 		{
