@@ -130,10 +130,7 @@ namespace dbupgrade
 		/// </summary>
 		public static string GetCurrentPath()
 		{
-			string currPath = System.Windows.Forms.Application.StartupPath;
-			if (! currPath.EndsWith("\\"))
-				currPath += "\\";
-			return currPath;
+			return new cDbHelpers().GetCurrentPath();
 		}
 
 		/// <summary>

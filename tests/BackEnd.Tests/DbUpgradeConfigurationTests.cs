@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Runtime.Serialization;
 using dbupgrade;
@@ -57,28 +58,14 @@ namespace BackEnd.Tests
 			settings.SetAlias("ABMNET");
 			settings.SetABMSchema("ABMSCHEMA");
 			settings.SetABMSchemaPwd("secret");
-			DirectoryInfo scripts = new DirectoryInfo(DbLocals.GetCurrentPath() + "DbScripts");
-			bool bShipped = scripts.Exists;
-			Directory.CreateDirectory(DbLocals.GetDbScriptsPath(DbLocals.DB_ORACLE));
-			string strFile = DbLocals.GetDbScriptsPath(DbLocals.DB_ORACLE) + DbLocals.DB_ORACLE + DbLocals.CONFIG_FILE_NAME;
-			try
+			Assert.False(File.Exists(DbLocals.GetDbScriptsPath(DbLocals.DB_NAME_SQLSERVER) + DbLocals.DB_NAME_SQLSERVER + DbLocals.CONFIG_FILE_NAME));
+			SaveAndReadBack(DbLocals.DB_ORACLE, () => new UpgradedOracle(settings).Save(), helpers =>
 			{
-				Assert.False(File.Exists(DbLocals.GetDbScriptsPath(DbLocals.DB_NAME_SQLSERVER) + DbLocals.DB_NAME_SQLSERVER + DbLocals.CONFIG_FILE_NAME));
-				new UpgradedOracle(settings).Save();
-
-				cDbHelpers helpers = new cDbHelpers();
 				Assert.Equal(settings.GetConnectionString(DbLocals.EDbCategory.eDbAdmin), helpers.GetConnectionString());
 				Assert.Equal("ABMNET", helpers.GetABMAlias());
 				Assert.Equal("ABMSCHEMA", helpers.GetABMSchemaName());
 				Assert.Equal("1.50", helpers.GetABMDbVersion());
-			}
-			finally
-			{
-				if (bShipped)
-					File.Delete(strFile);
-				else
-					scripts.Delete(true);
-			}
+			});
 		}
 
 		[Fact]
@@ -90,27 +77,36 @@ namespace BackEnd.Tests
 			settings.ModelDbName = "AbmModel";
 			settings.SetABMLogin("abm");
 			settings.ABMLoginPwd = "secret";
-			string strFile = DbLocals.GetDbScriptsPath(DbLocals.DB_NAME_SQLSERVER) + DbLocals.DB_NAME_SQLSERVER + DbLocals.CONFIG_FILE_NAME;
-			// Under the test host the program folder is the host's, where no scripts folder ships.
-			DirectoryInfo scripts = new DirectoryInfo(DbLocals.GetCurrentPath() + "DbScripts");
-			bool bShipped = scripts.Exists;
-			Directory.CreateDirectory(DbLocals.GetDbScriptsPath(DbLocals.DB_NAME_SQLSERVER));
-			try
+			SaveAndReadBack(DbLocals.DB_NAME_SQLSERVER, () => UpgradedDb.Over(settings).Save(), helpers =>
 			{
-				UpgradedDb.Over(settings).Save();
-
-				cDbHelpers helpers = new cDbHelpers();
 				Assert.Equal("Provider=sqloledb;Data Source=DBHOST;Initial Catalog=AbmAdmin;User Id=abm;Password=secret;", helpers.GetConnectionString());
 				Assert.Equal("DBHOST", helpers.GetABMServerName());
 				Assert.Equal("abm", helpers.GetABMLogin());
 				Assert.Equal("AbmModel", helpers.GetABMModelDbName());
 				Assert.Equal(DbLocals.DB_NAME_SQLSERVER, helpers.GetDialect());
 				Assert.Equal("1.50", helpers.GetABMDbVersion());
+			});
+		}
+
+		/// <summary>
+		/// Saves with the type's scripts folder in place, then checks what cDbHelpers reads back.
+		/// Under the test host the program folder is the host's, where no scripts folder ships, so
+		/// the folder is removed afterwards unless it was there; else only the saved file is.
+		/// </summary>
+		private static void SaveAndReadBack(string strDbType, Action save, Action<cDbHelpers> check)
+		{
+			DirectoryInfo scripts = new DirectoryInfo(DbLocals.GetCurrentPath() + "DbScripts");
+			bool bShipped = scripts.Exists;
+			Directory.CreateDirectory(DbLocals.GetDbScriptsPath(strDbType));
+			try
+			{
+				save();
+				check(new cDbHelpers());
 			}
 			finally
 			{
 				if (bShipped)
-					File.Delete(strFile);
+					File.Delete(DbLocals.GetDbScriptsPath(strDbType) + strDbType + DbLocals.CONFIG_FILE_NAME);
 				else
 					scripts.Delete(true);
 			}

@@ -89,14 +89,11 @@ namespace ABMServer.XML.CubeCommand
 	public class Context
 	{
 		/// <summary>
-		/// The status values, in the order of Helpers.ECubeStatus.
+		/// The status values follow Helpers.ECubeStatus; the SSAS classes name only Clean.
 		/// </summary>
 		public static class ContextStatus
 		{
 			public const int Clean = 0;
-			public const int StructureDirty = 1;
-			public const int DataDirty = 2;
-			public const int NotInCube = 3;
 		}
 
 		[XmlAttribute("PeriodId")]
