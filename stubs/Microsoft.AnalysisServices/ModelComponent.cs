@@ -114,7 +114,7 @@ namespace Microsoft.AnalysisServices
         internal IModelCollection ServerCollection()
         {
             if (parent is Server)
-                return ((Server)parent).Deployed;
+                return this is Trace ? ((Server)parent).SavedTraces : ((Server)parent).Deployed;
             ModelComponent owner = parent == null ? null : parent.OnServer();
             return owner == null ? null : HoldingCollection(owner);
         }
@@ -283,8 +283,9 @@ namespace Microsoft.AnalysisServices
     }
 
     /// <summary>
-    /// The collection behind each of AMO's collections: items in order, found by ID (Find and the string
-    /// indexer give null when missing) or by name. Adding sets the item's owner; IDs are unique.
+    /// The collection behind each of AMO's collections: items in order, found by ID (Find gives null when
+    /// missing, the string indexer throws), by name, or a permission by its role. Adding sets the item's
+    /// owner; IDs are unique.
     /// </summary>
     public class ModelCollection<T> : IModelCollection, IEnumerable<T> where T : ModelComponent
     {
@@ -308,7 +309,13 @@ namespace Microsoft.AnalysisServices
 
         public T this[string id]
         {
-            get { return Find(id); }
+            get
+            {
+                T item = Find(id);
+                if (item == null)
+                    throw new ArgumentException("The " + typeof(T).Name + " with the ID '" + id + "' is not in the collection.", "id");
+                return item;
+            }
         }
 
         public T Find(string id)
@@ -319,6 +326,11 @@ namespace Microsoft.AnalysisServices
         public T FindByName(string name)
         {
             return items.Find(item => item.Name == name);
+        }
+
+        public T FindByRole(string roleId)
+        {
+            return items.Find(item => item is Permission && ((Permission)(ModelComponent)item).RoleID == roleId);
         }
 
         public bool Contains(string id)

@@ -1,7 +1,8 @@
 // Stand-in for AMO's Server and traces (assembly Microsoft.AnalysisServices), written from the calls in
 // 001_ABMServer/src. Connect reaches an in-process server when the name is this machine; a server's databases
-// live as long as the process, so every Server connected to the same name sees them. Update and Process raise
-// trace events to the started traces of that server, and CancelCommand stops a session's running command.
+// live as long as the process, so every Server connected to the same name sees them, as are the traces saved
+// with Update. Update and Process raise trace events to the started traces of that server, and CancelCommand
+// stops a session's running command.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -11,12 +12,13 @@ namespace Microsoft.AnalysisServices
     public class Server : ModelComponent, IDisposable
     {
         /// <summary>
-        /// What a server holds: its databases as last updated, its started traces, its edition, and the
-        /// sessions running a command and those asked to cancel it.
+        /// What a server holds: its databases as last updated, its saved and its started traces, its edition,
+        /// and the sessions running a command and those asked to cancel it.
         /// </summary>
         class Instance
         {
             public readonly ModelCollection<Database> Databases = new ModelCollection<Database>(null);
+            public readonly ModelCollection<Trace> SavedTraces = new ModelCollection<Trace>(null);
             public readonly List<Trace> Traces = new List<Trace>();
             public readonly HashSet<string> Running = new HashSet<string>();
             public readonly HashSet<string> Cancelled = new HashSet<string>();
@@ -68,9 +70,15 @@ namespace Microsoft.AnalysisServices
             get { return Connection.Databases; }
         }
 
+        internal IModelCollection SavedTraces
+        {
+            get { return Connection.SavedTraces; }
+        }
+
         /// <summary>
         /// Connects, in a new session, to this machine's server named localhost, 127.0.0.1 or the host name,
-        /// optionally followed by a backslash and an instance name; the local databases are then the server's.
+        /// optionally followed by a backslash and an instance name; the local databases and traces are then
+        /// the server's.
         /// </summary>
         public void Connect(string connectionString)
         {
@@ -92,6 +100,9 @@ namespace Microsoft.AnalysisServices
                 Databases = new ModelCollection<Database>(this);
                 foreach (Database database in server.Databases)
                     ((IModelCollection)Databases).Put(database);
+                Traces = new ModelCollection<Trace>(this);
+                foreach (Trace trace in server.SavedTraces)
+                    ((IModelCollection)Traces).Put(trace);
                 instance = server;
             }
         }
@@ -196,10 +207,10 @@ namespace Microsoft.AnalysisServices
     public delegate void TraceEventHandler(object sender, TraceEventArgs e);
 
     /// <summary>
-    /// A server trace: once started, it raises OnEvent for the events of the classes in Events, from every
-    /// session of its server.
+    /// A server trace: Update saves it on the server and Drop takes it off; once saved and started, it raises
+    /// OnEvent for the events of the classes in Events, from every session of its server.
     /// </summary>
-    public class Trace : ModelComponent
+    public class Trace : MajorObject
     {
         public Trace()
         {
@@ -214,6 +225,8 @@ namespace Microsoft.AnalysisServices
 
         public void Start()
         {
+            if (OnServer() == null)
+                throw new AmoException("The trace '" + Name + "' is not on the server; update it before starting.");
             Server.Follow(this, true);
             IsStarted = true;
         }

@@ -88,6 +88,13 @@ namespace System.Security.Principal
             impersonated = this;
             return context;
         }
+
+        /// <summary>
+        /// Nothing to release: an identity here holds no handle of its own.
+        /// </summary>
+        public void Dispose()
+        {
+        }
     }
 
     internal class WindowsImpersonationContext

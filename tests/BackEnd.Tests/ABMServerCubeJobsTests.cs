@@ -35,6 +35,10 @@ namespace BackEnd.Tests
         [Fact]
         public void CreateCubes_BuildsAndProcessesBothCubesForTheModelUsers()
         {
+            Microsoft.AnalysisServices.Server amo = new Microsoft.AnalysisServices.Server();
+            amo.Connect("localhost");
+            int traces = amo.Traces.Count;
+
             CSSAS control = Built("JobCreate");
 
             Assert.True(control.OLAPDatabaseExits("JobCreate"));
@@ -46,6 +50,8 @@ namespace BackEnd.Tests
                 Assert.Equal(Alice + ";" + Bob, control.GetAuthorizedUsers(0, "JobCreate", cube));
             }
             Assert.Equal("eCmdComplete", control.Status());
+            amo.Connect("localhost");
+            Assert.Equal(traces, amo.Traces.Count);
         }
 
         [Fact]
@@ -117,6 +123,9 @@ namespace BackEnd.Tests
 
             Assert.Equal(new[] { "Profitability", "Kept" }, control.ListCubes("JobIncremental"));
             Assert.Equal(1, control.GetCubeState(0, "JobIncremental", "ActivityCost"));
+            ABMServer.OLAP.SSAS.Server server = new ABMServer.OLAP.SSAS.Server("localhost", true, control);
+            server.CreateCubes(command);
+            Assert.Equal(new[] { 1, 2 }, server.ABMDBs["JobIncremental"].abmCubes["Profitability"].GetPartitions().Select(p => p.periodId));
         }
 
         [Fact]
@@ -126,10 +135,12 @@ namespace BackEnd.Tests
 
             control.AddUsers(0, "JobUsers", @"EXAMPLE\carol", "Profitability");
             control.RemoveUsers(0, "JobUsers", Alice.ToUpper(), "Profitability;ActivityCost");
+            control.RemoveUsers(0, "JobUsers", Bob, "NoSuchCube");
             control.Connect("localhost");
 
             Assert.Equal(Bob + @";EXAMPLE\carol", control.GetAuthorizedUsers(0, "JobUsers", "Profitability"));
             Assert.Equal(Bob, control.GetAuthorizedUsers(0, "JobUsers", "ActivityCost"));
+            Assert.Equal("", control.GetAuthorizedUsers(0, "JobUsers", "NoSuchCube"));
         }
 
         [Fact]
@@ -153,6 +164,7 @@ namespace BackEnd.Tests
 
             control.DeleteCubes(0, "JobDelete", "ActivityCost");
             Assert.DoesNotContain("JobDelete", control.ListOLAPDBs());
+            Assert.Null(control.GetAuthorizedUsers(0, "JobDelete", "ActivityCost"));
         }
 
         [Fact]
@@ -191,6 +203,13 @@ namespace BackEnd.Tests
             control.Disconnect();
             Assert.False(control.IsConnected);
             Assert.ThrowsAny<Exception>(() => new CSSAS().Connect("olap.example.invalid"));
+
+            control.Connect("localhost");
+            control.Connect("olap.example.invalid");
+            Assert.False(control.IsConnected);
+            // A user whose name is only part of this account's is not this account: a logon is
+            // tried, and there is none to be had here.
+            Assert.ThrowsAny<Exception>(() => new CSSAS(Environment.UserName.Substring(1), "pw", Environment.MachineName).Connect("localhost"));
         }
     }
 }

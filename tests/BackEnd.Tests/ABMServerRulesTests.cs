@@ -54,7 +54,7 @@ namespace BackEnd.Tests
 
             GraphvizXml cmd = on.GenCmd();
 
-            Assert.Equal(new object[] { "model.dot", "Yes", 1, "A7" }, new object[] { cmd.File, cmd.IncludeAlphaOmega, cmd.nScope, cmd.CloseToAcctId });
+            Assert.Equal(new object[] { 1, "model.dot", "Yes", 1, "A7" }, new object[] { cmd.Enabled, cmd.File, cmd.IncludeAlphaOmega, cmd.nScope, cmd.CloseToAcctId });
             Assert.Equal("CloseTo A7 [2,2] -- InclAZ", on.Summary);
             Assert.Null(new GraphvizXml(false, "model.dot", true).GenCmd());
         }

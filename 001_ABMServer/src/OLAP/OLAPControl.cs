@@ -544,6 +544,7 @@ namespace ABMServer.OLAP
                     {
                         _server_type = OLAP_TYPE_SSAS_STRING;
                     }
+                    k.Close();
                 }
                 return _server_type;
             }
@@ -746,6 +747,7 @@ namespace ABMServer.OLAP
                     catch
                     { }
                 }
+                regsk.Close();
             }
             return cube_agg_limit;
         }
@@ -774,12 +776,15 @@ namespace ABMServer.OLAP
         {
             // Raises the event only when at least one handler is subscribed. A handler that throws
             // will propagate out to the caller of FireProgress.
-            if (Develop_doThisProgressEventHandling != null)
+            // The field is copied first, so an unsubscribe on another thread cannot empty it
+            // between the check and the call.
+            ProgressEventHandler handler = Develop_doThisProgressEventHandling;
+            if (handler != null)
             {
                 //
                 // Call the event.
                 //
-                Develop_doThisProgressEventHandling(percentage, message);
+                handler(percentage, message);
             }
         }
 
@@ -787,12 +792,13 @@ namespace ABMServer.OLAP
         {
             // Debug messages are raised only when there is a subscriber. They travel on a separate
             // channel from normal progress.
-            if (Develop_doThisDebugProgressEventHandling != null)
+            ProgressEventHandler handler = Develop_doThisDebugProgressEventHandling;
+            if (handler != null)
             {
                 //
                 // Call the event.
                 //
-                Develop_doThisDebugProgressEventHandling(percentage, debug_message);
+                handler(percentage, debug_message);
             }
         }
 

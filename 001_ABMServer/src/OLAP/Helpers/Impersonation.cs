@@ -22,6 +22,9 @@ namespace ABMServer.OLAP.Helpers
         [DllImport("advapi32.dll", EntryPoint = "DuplicateToken", CharSet = CharSet.Auto, SetLastError = true)]
         public static extern int DuplicateToken(IntPtr hToken, int impersonationLevel, ref IntPtr hNewToken);
 
+        [DllImport("kernel32.dll", EntryPoint = "CloseHandle", SetLastError = true)]
+        public static extern bool CloseHandle(IntPtr hObject);
+
         public static IntPtr PrimaryToken;
         public static IntPtr PrimaryImpersonationToken;
 
@@ -44,10 +47,10 @@ namespace ABMServer.OLAP.Helpers
         public bool impersonateValidUser(String userName, string domain_or_machineName, String password)
         {
             PrimaryToken = System.Security.Principal.WindowsIdentity.GetCurrent().Token;
-            // If the current account name already contains the user name after its first
-            // character, no logon is done and no context is made, so undo does nothing. An empty
-            // user name matches at index 0, which is not above 0, so a logon is tried.
-            if (System.Security.Principal.WindowsIdentity.GetCurrent().Name.IndexOf(userName) > 0)
+            // If the current account (domain or machine, a backslash, then the user name) already
+            // is that user, no logon is done and no context is made, so undo does nothing. An
+            // empty user name matches no account, so a logon is tried.
+            if (System.Security.Principal.WindowsIdentity.GetCurrent().Name.EndsWith("\\" + userName, StringComparison.Ordinal))
             {
                 PrimaryImpersonationToken = PrimaryToken;
                 return true;
@@ -60,11 +63,16 @@ namespace ABMServer.OLAP.Helpers
                 LOGON32_PROVIDER_DEFAULT, ref hImpersonationToken) != 0)
             {
                 // Level 2 is the impersonation level passed to DuplicateToken; the duplicate is
-                // the token the new identity is built on.
-                if (DuplicateToken(hImpersonationToken, 2, ref PrimaryImpersonationToken) != 0)
+                // the token the new identity is built on. The logon token is closed once it is
+                // duplicated, and the duplicate once the identity holds its own copy.
+                int duplicated = DuplicateToken(hImpersonationToken, 2, ref PrimaryImpersonationToken);
+                CloseHandle(hImpersonationToken);
+                if (duplicated != 0)
                 {
                     tempWindowsIdentity = new WindowsIdentity(PrimaryImpersonationToken);
+                    CloseHandle(PrimaryImpersonationToken);
                     impersonationContext = tempWindowsIdentity.Impersonate();
+                    tempWindowsIdentity.Dispose();
                     if (impersonationContext != null)
                     {
                         return true;

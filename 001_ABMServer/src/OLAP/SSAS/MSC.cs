@@ -11,15 +11,17 @@ namespace ABMServer.OLAP.SSAS
         public MSC(Microsoft.AnalysisServices.Cube cube, DB db)
             : base(cube, db)
         {
-            // This cube has seven calculated measures: the four stage-scoped measures and Profit
-            // plus its unit variants. This is more than the total of eleven added in Create.
-            _number_calculated_measures = 7;
+            // Create adds eleven calculated measures: the four stage-scoped measures, Profit, its
+            // three unit variants and the three rates.
+            _number_calculated_measures = 11;
         }
 
         public MSC(ABMServer.XML.CubeCommand.Cube cube, DB db)
             : base(cube, db)
         {
-            _number_calculated_measures = 7;
+            _number_calculated_measures = 11;
+            // The base constructor totalled the calculated measures before this count was set.
+            _total_calculated_measures = _number_calculated_measures + cube.NumericAttributes.Count;
         }
 
         /// <summary>

@@ -149,8 +149,8 @@ namespace ABMServer.OLAP.SSAS
                 _total_measures += 1;
 
             // Each numeric attribute counts as one calculated measure on top of the fixed
-            // _number_calculated_measures (10 unless a subclass changes it); with 4 numeric
-            // attributes the total is 14.
+            // _number_calculated_measures; with 4 numeric attributes the total is 14. A subclass
+            // that changes the count in its constructor totals them again there.
             _total_calculated_measures = _number_calculated_measures + this._comCube.NumericAttributes.Count;
 
             this._total_dimensions = 0;
@@ -466,7 +466,7 @@ namespace ABMServer.OLAP.SSAS
                     this._cube_dsv = Parent.amoDB.DataSourceViews.Find("ABMDSV" + this._name);
 
                     // keep track of which partitions already exist to remove unnecessary ones
-                    CubePartition cubePartition = new CubePartition();
+                    CubePartition cubePartition;
                     // Begins as the names of every existing partition; each name a context still
                     // needs is taken out, and whatever is left over is deleted after the loop.
                     ArrayList partitionNamesList = new ArrayList();
@@ -480,6 +480,7 @@ namespace ABMServer.OLAP.SSAS
                     List<Context> contexts = this.com_cube.Contexts;
                     foreach (Context c in contexts)
                     {
+                        cubePartition = new CubePartition();
                         cubePartition.periodId = c.PeriodId;
                         cubePartition.ScenarioId = c.ScenarioId;
                             
@@ -1109,10 +1110,11 @@ namespace ABMServer.OLAP.SSAS
         /// </summary>
         internal void fire_progress(string message)
         {
-            // Copying the field before the null check and the call would keep a concurrent
-            // unsubscribe between the two from causing a NullReferenceException.
-            if (this._reportProgress != null)
-                this._reportProgress(this, new ReportProgressArgs(CalculateCubePercentage(), message));
+            // The field is copied before the null check and the call, so a concurrent
+            // unsubscribe between the two cannot cause a NullReferenceException.
+            EventHandler<ReportProgressArgs> handler = this._reportProgress;
+            if (handler != null)
+                handler(this, new ReportProgressArgs(CalculateCubePercentage(), message));
         }
 
         #region UI Progress Methods
@@ -1157,7 +1159,7 @@ namespace ABMServer.OLAP.SSAS
         private int _created_measures;
         private int _created_calculated_measures;
         private int _total_measures;
-        private int _total_calculated_measures;
+        protected int _total_calculated_measures;
         private int _total_dimensions;
         private int _total_optimizations;
         protected Dictionary<string, Dimension> _dimensions = new Dictionary<string, Dimension>();  ///> Dimensions within this cube (names are unique per DB instance)

@@ -669,7 +669,7 @@ namespace ABMServer.OLAP.SSAS
         public string GetUsers(string cube_name)
         {
             if (cube_name == null) { return ""; }
-            Role role = this._amoDB.Roles[cube_name];
+            Role role = this._amoDB.Roles.Find(cube_name);
             if (role == null) { return ""; }
             string users = "";
             foreach (RoleMember member in role.Members)
@@ -773,10 +773,11 @@ namespace ABMServer.OLAP.SSAS
 
             foreach (ABMServer.XML.CubeCommand.Cube cubedef in this._cube_command.Cubes)
             {
-                DataSourcePermission perm = datasource.DataSourcePermissions.Find("Oros Enterprise Database");
+                // Each cube's role gets its own permission on the data source.
+                DataSourcePermission perm = datasource.DataSourcePermissions.FindByRole(cubedef.Name);
                 if (perm == null)
                 {
-                    perm = new DataSourcePermission(cubedef.Name, "Oros Enterprise Database", "Oros Enterprise Database");
+                    perm = new DataSourcePermission(cubedef.Name, cubedef.Name, cubedef.Name);
                     perm.Process = true;
                     perm.Read = ReadAccess.Allowed;
                     perm.ReadDefinition = ReadDefinitionAccess.Allowed;
@@ -879,7 +880,7 @@ namespace ABMServer.OLAP.SSAS
         /// </summary>
         private void remove_user(string users, string cube_name)
         {
-            Role role = this._amoDB.Roles[cube_name];
+            Role role = this._amoDB.Roles.Find(cube_name);
             if (role == null) { return; }
             ArrayList rmvmembers = new ArrayList();
             // Names are separated by ';'.

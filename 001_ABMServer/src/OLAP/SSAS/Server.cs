@@ -69,10 +69,9 @@ namespace ABMServer.OLAP.SSAS
 
         public bool Connect(string ServerName)
         {
-            // Reconnecting to the same server drops the current session first; a different name
-            // keeps the old connection open, and Connect() then skips reconnecting because it is
-            // already connected.
-            if (_server_name == ServerName && IsConnected)
+            // An open session is dropped first, whether the name is the same or another, so
+            // Connect() then connects to the server named here.
+            if (IsConnected)
                 Disconnect();
             _server_name = ServerName;
             return Connect();
@@ -154,7 +153,7 @@ namespace ABMServer.OLAP.SSAS
         public bool OlapDbExists(string name)
         {
             // Throws if the server has been disconnected, since _amoServer is then null.
-            if (_amoServer.Databases[name] != null)
+            if (_amoServer.Databases.Find(name) != null)
                 return true;
             return false;
         }
@@ -334,7 +333,10 @@ namespace ABMServer.OLAP.SSAS
                 // Cancellation is checked again after database setup, which may take long, so no
                 // cubes are built for a cancelled command.
                 if ("eCmdCancelling" == _parent.Status())
+                {
+                    tracer.StopTracer();
                     return;
+                }
                 db.OnReportProgress += new EventHandler<ReportProgressArgs>(db_OnReportProgress);
                 DebugLog("creating cubes");
                 if ("eCmdCancelling" != _parent.Status())
@@ -359,8 +361,8 @@ namespace ABMServer.OLAP.SSAS
                 Parent.ABMOperation.dump_exceptions(ex);
                 Parent.CubeMessageHandler.AddFatalErrorMessageEntry(0, Parent.Operation.createCubesArgs.E_CUBE_GENERATION, ex.Message);
             }
-            // The trace is stopped after both success and caught failure; an early return above
-            // skips this and leaves the trace running.
+            // The trace is stopped after both success and caught failure; the cancelled return
+            // above stops it itself.
             tracer.StopTracer();
         }
 
@@ -446,8 +448,9 @@ namespace ABMServer.OLAP.SSAS
         {
             DebugLog("ABMServer dtor");
             if (_amoServer == null) return;
-            // Unlike Disconnect, this does not dispose the AMO server object.
+            // Like Disconnect, this also disposes the AMO server object.
             _amoServer.Disconnect();
+            _amoServer.Dispose();
             _amoServer = null;
         }
     }

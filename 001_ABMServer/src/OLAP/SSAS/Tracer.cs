@@ -42,6 +42,8 @@ namespace ABMServer.OLAP.SSAS
             trace.Events.Add(setup_trace_event(TraceEventClass.ProgressReportCurrent));
             trace.Events.Add(setup_trace_event(TraceEventClass.ProgressReportEnd));
             trace.OnEvent += new TraceEventHandler(t_OnEvent);
+            // The trace is saved to the server before it is started.
+            trace.Update();
             trace.Start();
         }
 
@@ -52,7 +54,8 @@ namespace ABMServer.OLAP.SSAS
             if (trace.IsStarted)
                 trace.Stop();
             // Uses the server saved by StartTrace; calling this without StartTrace returns at the
-            // null check.
+            // null check. The trace is dropped on the server, then taken out of the collection.
+            trace.Drop();
             server.Traces.Remove(trace);
         }
 

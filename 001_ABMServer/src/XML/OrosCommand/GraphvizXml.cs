@@ -52,6 +52,7 @@ namespace ABMServer.XML.OrosCommand
 				return null;
 
 			GraphvizXml xml = new GraphvizXml();
+			xml.Enabled = Enabled;
 			xml.File = File;
 			xml.IncludeAlphaOmega = IncludeAlphaOmega;
 			xml.nScope = nScope;
