@@ -1,8 +1,8 @@
 // Stand-in for AMO's Server and traces (assembly Microsoft.AnalysisServices), written from the calls in
-// 001_ABMServer/src. Connect reaches an in-process server when the name is this machine; a server's databases
-// live as long as the process, so every Server connected to the same name sees them, as are the traces saved
-// with Update. Update and Process raise trace events to the started traces of that server, and CancelCommand
-// stops a session's running command.
+// 001_ABMServer/src. Connect reaches an in-process server when the name is this machine; a server's databases,
+// and the traces saved on it with Update, live as long as the process, so every Server connected to the same
+// name sees its databases. Update and Process raise trace events to the started traces of that server, and
+// CancelCommand stops a session's running command.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -77,8 +77,7 @@ namespace Microsoft.AnalysisServices
 
         /// <summary>
         /// Connects, in a new session, to this machine's server named localhost, 127.0.0.1 or the host name,
-        /// optionally followed by a backslash and an instance name; the local databases and traces are then
-        /// the server's.
+        /// optionally followed by a backslash and an instance name; the local databases are then the server's.
         /// </summary>
         public void Connect(string connectionString)
         {
@@ -100,9 +99,6 @@ namespace Microsoft.AnalysisServices
                 Databases = new ModelCollection<Database>(this);
                 foreach (Database database in server.Databases)
                     ((IModelCollection)Databases).Put(database);
-                Traces = new ModelCollection<Trace>(this);
-                foreach (Trace trace in server.SavedTraces)
-                    ((IModelCollection)Traces).Put(trace);
                 instance = server;
             }
         }

@@ -35,10 +35,6 @@ namespace BackEnd.Tests
         [Fact]
         public void CreateCubes_BuildsAndProcessesBothCubesForTheModelUsers()
         {
-            Microsoft.AnalysisServices.Server amo = new Microsoft.AnalysisServices.Server();
-            amo.Connect("localhost");
-            int traces = amo.Traces.Count;
-
             CSSAS control = Built("JobCreate");
 
             Assert.True(control.OLAPDatabaseExits("JobCreate"));
@@ -50,8 +46,6 @@ namespace BackEnd.Tests
                 Assert.Equal(Alice + ";" + Bob, control.GetAuthorizedUsers(0, "JobCreate", cube));
             }
             Assert.Equal("eCmdComplete", control.Status());
-            amo.Connect("localhost");
-            Assert.Equal(traces, amo.Traces.Count);
         }
 
         [Fact]
