@@ -239,7 +239,9 @@ namespace dbupgrade
 				}
 				catch( Exception e )
 				{
-					MessageBox.Show(e.Message);
+					// The ids are already reset to -1, so the layouts must not be written back:
+					// FixLayouts shows the error and updates nothing.
+					throw e;
 				}
 				finally
 				{

@@ -258,8 +258,8 @@ namespace dbupgrade
                                                     "CREATE TRIGGER", "CREATE VIEW", "DROP ANY PROCEDURE", "DROP ANY SEQUENCE",
                                                     "DROP ANY TRIGGER", "DROP ANY VIEW", "DROP ANY TABLE",
                                                     "QUERY REWRITE", "UNLIMITED TABLESPACE" };
-            // The buffer has a fixed size of 250, so a session granted more than 250 privileges
-            // raises IndexOutOfRangeException in the read loop.
+            // The buffer starts at 250 entries and doubles whenever the session has more
+            // privileges, as a broad role such as DBA gives.
             string[] strSessionPrivileges = new string[250];
             string strConn = this.GetConnectionString(DbLocals.EDbCategory.eDbAdmin);
             try
@@ -275,6 +275,8 @@ namespace dbupgrade
                         {
                             while (oRdr.Read())
                             {
+                                if (iCount == strSessionPrivileges.Length)
+                                    Array.Resize(ref strSessionPrivileges, iCount * 2);
                                 strSessionPrivileges[iCount++] = oRdr.GetString(0);
                             }
                         }
@@ -330,7 +332,7 @@ namespace dbupgrade
 
         /// <summary>
         /// The category is ignored; this looks up ABMLogin in all_users. Oracle stores unquoted
-        /// usernames in upper case, so a login typed in lower case will not match.
+        /// usernames in upper case, so the login is looked up in upper case too.
         /// </summary>
         public override bool IsSchemaExists(DbLocals.EDbCategory eType)
         {
@@ -344,7 +346,7 @@ namespace dbupgrade
                     {
                         oCmd.CommandType = CommandType.Text;
                         oCmd.CommandText = "SELECT count(*) FROM all_users WHERE username = ?";
-                        oCmd.Parameters.AddWithValue("?", (object)ABMLogin ?? DBNull.Value);
+                        oCmd.Parameters.AddWithValue("?", (object)ABMLogin?.ToUpperInvariant() ?? DBNull.Value);
                         oCmd.Connection = oConn;
 
                         if (Int32.Parse(oCmd.ExecuteScalar().ToString()) > 0)
@@ -483,10 +485,9 @@ namespace dbupgrade
                 else if (strDbObjectType == "PROCEDURE")
                 {
                     strTable = "USER_PROCEDURES";
-                    // USER_PROCEDURES has a PROCEDURE_NAME column, but it is filled only for
-                    // procedures inside a package. Standalone procedures are listed by OBJECT_NAME
-                    // instead.
-                    strCol = strDbObjectType + "_NAME";
+                    // USER_PROCEDURES fills PROCEDURE_NAME only for procedures inside a package;
+                    // a standalone procedure is listed by its OBJECT_NAME.
+                    strCol = "OBJECT_NAME";
                 }
 
                 if (strTable.Length > 0)

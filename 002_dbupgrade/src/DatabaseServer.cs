@@ -193,8 +193,11 @@ namespace dbupgrade
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                // RunDbSetup shows its own errors; a failed migration is shown here.
+                if (upgradeDB.Checked == false)
+                    parentWindow.ShowError(ex.Message);
                 return -1;
             }
 
@@ -1164,7 +1167,10 @@ namespace dbupgrade
 
 		private void PopulateRepositories() 
 		{
-			RepositoryCombo.Items.Clear();
+			// Once bound, the combo takes its items from DataSource alone, which the new list
+			// below replaces; its Items may be cleared only while it is unbound.
+			if (RepositoryCombo.DataSource == null)
+				RepositoryCombo.Items.Clear();
 			ArrayList reps = metaServer.GetRepositories();			
 			// Binding to DataSource can raise SelectedIndexChanged, which calls
 			// PopulateAuthDomains with the first repository. The foundation repository is then
@@ -1197,7 +1203,9 @@ namespace dbupgrade
 			// current domain list and selection alone.
 			if (selectedRepository != repId) 
 			{
-				AuthDomainCombo.Items.Clear();
+				// As for the repositories, Items are cleared only while the combo is unbound.
+				if (AuthDomainCombo.DataSource == null)
+					AuthDomainCombo.Items.Clear();
 				ArrayList domains = metaServer.GetAuthDomains(repId);
 				AuthDomainCombo.DataSource = domains;
 				AuthDomainCombo.DisplayMember = "Name";

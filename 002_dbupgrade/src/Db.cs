@@ -213,6 +213,7 @@ namespace dbupgrade
 			proc.StartInfo = procInfo;
 			proc.Start();
 			proc.WaitForExit();
+			proc.Close();
 		}
 		public virtual string GetServerType() { return ""; }
 		

@@ -94,8 +94,8 @@ namespace dbupgrade
             // in the installed admin database.
             verCurrent.CopyFrom(DbLocals.GetNewSchemaVersion(DbLocals.DB_NAME_SQLSERVER));
             verTarget.CopyFrom(GetSchemaVersion(DbLocals.EDbCategory.eDbAdmin));
-            if ((verCurrent.GetMajor() < verTarget.GetMajor())
-                || (verCurrent.GetMinor() < verTarget.GetMinor()))
+            // The minor versions count only when the majors are equal, so 1.50 to 2.0 upgrades.
+            if (verCurrent.IsOlderThan(verTarget))
                 throw (new DbSetupException(DbLocals.ERR_DATABASE_HAS_LATER_VERSION));
 
             // Both version checks below use the versions captured before UpgradeABMDatabase runs,
@@ -837,7 +837,7 @@ namespace dbupgrade
 
                                         if (bInMultiLineScript == false)	// see if this is a multi-line script
                                         {
-                                            bInMultiLineScript = (RemoveComments(strScriptLine) ? false : true);   // if there is a /* found, a multi-line sequence is starting
+                                            bInMultiLineScript = (RemoveComments(ref strScriptLine) ? false : true);   // a /* not closed on this line starts a multi-line sequence
                                         }
 
                                         // A line holding the progress token after its first
@@ -999,16 +999,18 @@ namespace dbupgrade
 
         private bool IsTransactionFriendly(string strLine)
         {
-            // This returns true only when the line begins with sp_addsrvrolemember.
-            return strLine.IndexOf("sp_addsrvrolemember") == 0;
+            // sp_addsrvrolemember cannot run inside a transaction, so this returns false only
+            // when the line begins with it.
+            return strLine.IndexOf("sp_addsrvrolemember") != 0;
         }
         /// <summary>
-        /// This function is called to remove the comments from the string.
+        /// This function is called to remove the comments from the string. It returns false when
+        /// a comment opens and does not close on this line.
         /// </summary>
-        private bool RemoveComments(string strScript)
+        private bool RemoveComments(ref string strScript)
         {
             int pos = 0;
-            int start = 1;
+            int start = 0;
             string strNewScript = String.Empty;
 
             if (strScript.Length > 0)
@@ -1018,8 +1020,8 @@ namespace dbupgrade
                 {
                     strNewScript += strScript.Substring(start, pos - start);		// get the stuff prior to the /*
 
-                    start = strScript.IndexOf(DbLocals.SQLSCRIPT_CSTYPE_COMMENT_START, pos + 2);	// look for /*
-                    if (start > 1)	// there is a comment within a comment
+                    start = strScript.IndexOf(DbLocals.SQLSCRIPT_CSTYPE_COMMENT_END, pos + 2);	// look for */
+                    if (start > 1)	// the comment ends on this line
                     {
                         start += 2;
                         pos = strScript.IndexOf(DbLocals.SQLSCRIPT_CSTYPE_COMMENT_START, start);

@@ -281,14 +281,18 @@ namespace dbupgrade
 			this.ABMLogin = strName;
 			// The domain is only split off when the backslash is past position 0. "CORP\jsmith"
 			// gives domain "CORP" and user "jsmith", while "\jsmith" is kept as a plain name. A
-			// null name throws here, after ABMLogin has already been set. Nothing here sets
-			// m_bDomainUser back to false, so a later plain name leaves the earlier domain values
-			// in place.
+			// null name throws here, after ABMLogin has already been set. A later plain name
+			// clears the earlier domain values.
 			if( (nLen = strName.IndexOf(@"\", 0)) > 0 ) 
 			{
 				m_bDomainUser	 = true;
 				m_strDomainName  = strName.Substring(0, nLen);
 				m_strDomainUserName = strName.Substring(nLen+1);
+			}
+			else
+			{
+				m_bDomainUser	 = false;
+				m_strDomainName  = m_strDomainUserName = null;
 			}
 		}
 
@@ -458,6 +462,10 @@ namespace dbupgrade
 
 			if(eType == DbLocals.EDbCategory.eDbModel)
 				strDbName = ModelDbName;
+
+			// Master is the server's own database, as GetServerConnectionString names it.
+			if(eType == DbLocals.EDbCategory.eDbMaster)
+				strDbName = "master";
 
 			return strDbName;
 		}
@@ -1628,8 +1636,8 @@ namespace dbupgrade
 							break;
 						case ServiceControllerStatus.Paused:
 							System.Console.WriteLine(serviceName + " service is paused.");
-							// Start is also called for a paused service, and false is returned.
-							services[i].Start();
+							// A paused service is resumed, which is also not waited for.
+							services[i].Continue();
 							bStatus=false;
 							break;
 					}

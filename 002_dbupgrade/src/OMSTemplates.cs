@@ -437,15 +437,15 @@ namespace dbupgrade
         }
 
         /// <summary>
-        /// The element name in this template is written exactly as shown. The server matches
-        /// element names against its own type names, so the spelling decides which type is queried.
+        /// The server matches element names against its own type names, so the element is named
+        /// exactly as the AuthenticationDomain type.
         /// </summary>
         public static string AuthenticationDomain
         {
             get {
                 StringBuilder data = new StringBuilder();
                 data.Append("<Templates>");
-                data.Append("<AuthenicationDomain Name=\"\"/>");
+                data.Append("<AuthenticationDomain Name=\"\"/>");
                 data.Append("</Templates>");
                 return data.ToString();
             }

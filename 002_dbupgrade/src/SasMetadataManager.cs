@@ -369,9 +369,7 @@ namespace dbupgrade
 				foreach(DictionaryEntry item in abmUsers)
 				{
 					if (i++ > 0) selection += " or ";
-					// userName is put into the XPath literal without escaping, so a name with a
-					// single quote breaks the search.
-					selection += "@UserID='" + ((UserInfo) item.Value).userName + "'";
+					selection += "@UserID=" + SearchLiteral(((UserInfo) item.Value).userName);
 				}
 				selection += "]\"/>";
 
@@ -410,6 +408,16 @@ namespace dbupgrade
 					}
 				}
 			}
+		}
+
+		/// <summary>
+		/// The value as a literal of an XMLSelect search, escaped for the search attribute that
+		/// holds it: in single quotes, or in double quotes when it holds a single quote.
+		/// </summary>
+		private static string SearchLiteral(string value)
+		{
+			string quote = value.IndexOf('\'') < 0 ? "'" : "&quot;";
+			return quote + System.Security.SecurityElement.Escape(value) + quote;
 		}
 
 		private string	CreateUserInMetadata(string loginName)

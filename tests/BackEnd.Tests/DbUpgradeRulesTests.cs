@@ -61,6 +61,10 @@ namespace BackEnd.Tests
 				}
 			}
 
+			// An older major is upgraded whatever its minor: SQL Server goes on to the database.
+			sqlServer.Installed.SetVersion(0, 99);
+			Assert.NotEqual(DbLocals.ERR_DATABASE_HAS_LATER_VERSION, Record.Exception(() => sqlServer.Upgrade())?.Message);
+
 			// The shipped version is left alone; an older one goes on to record the new version,
 			// which needs OleDb.
 			oracle.Installed.SetVersion(1, 50);
@@ -81,6 +85,27 @@ namespace BackEnd.Tests
 			Assert.True(step == recorded);
 			step.SetVersion(1, 46);
 			Assert.False(step > recorded);
+		}
+
+		[Fact]
+		public void UpgradeScriptLinesDropTheirCommentsAndOnlyTheServerRoleCallWaitsForTheTransaction()
+		{
+			DbSQLServer sqlServer = (DbSQLServer)FormatterServices.GetUninitializedObject(typeof(DbSQLServer));
+			Func<string, object[]> removeComments = line =>
+			{
+				object[] args = { line };
+				bool bClosed = (bool)typeof(DbSQLServer).GetMethod("RemoveComments", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(sqlServer, args);
+				return new object[] { bClosed, args[0] };
+			};
+			Func<string, bool> friendly = line =>
+				(bool)typeof(DbSQLServer).GetMethod("IsTransactionFriendly", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(sqlServer, new object[] { line });
+
+			Assert.Equal(new object[] { true, "SELECT 1  FROM t" }, removeComments("SELECT 1 /* one */ FROM t"));
+			Assert.Equal(new object[] { false, "SELECT 1 " }, removeComments("SELECT 1 /* runs on"));
+			Assert.Equal(new object[] { true, "GO" }, removeComments("GO"));
+			Assert.True(friendly("GO"));
+			Assert.True(friendly("CREATE TABLE t (x int)"));
+			Assert.False(friendly("sp_addsrvrolemember 'abm', 'bulkadmin'"));
 		}
 
 		[Fact]
@@ -179,6 +204,11 @@ namespace BackEnd.Tests
 					Assert.Equal(user.personId, find(strGroup).SelectSingleNode("MemberIdentities/Person/@ObjRef").Value);
 				XmlNode login = stored("Person", user.personId).SelectSingleNode("Logins/Login");
 				Assert.Equal(@"corp\jsmith", login.Attributes["UserID"].Value);
+				// A name with a quote is searched for as it is, and its person is then made.
+				Hashtable quoted = new Hashtable();
+				quoted[10] = new UserInfo("S-1-5-21-8", @"CORP\O'Brien");
+				meta.FindOrCreateUsers(quoted);
+				Assert.Equal(@"corp\o'brien", stored("Person", ((UserInfo)quoted[10]).personId).GetAttribute("Name"));
 				Assert.Equal("A5FOUND1.AK000001", login.SelectSingleNode("Domain/AuthenticationDomain/@ObjRef").Value);
 				Assert.Empty(parent.Messages);
 			}
