@@ -204,12 +204,12 @@ namespace BackEnd.Tests
 					Assert.Equal(user.personId, find(strGroup).SelectSingleNode("MemberIdentities/Person/@ObjRef").Value);
 				XmlNode login = stored("Person", user.personId).SelectSingleNode("Logins/Login");
 				Assert.Equal(@"corp\jsmith", login.Attributes["UserID"].Value);
+				Assert.Equal("A5FOUND1.AK000001", login.SelectSingleNode("Domain/AuthenticationDomain/@ObjRef").Value);
 				// A name with a quote is searched for as it is, and its person is then made.
 				Hashtable quoted = new Hashtable();
 				quoted[10] = new UserInfo("S-1-5-21-8", @"CORP\O'Brien");
 				meta.FindOrCreateUsers(quoted);
 				Assert.Equal(@"corp\o'brien", stored("Person", ((UserInfo)quoted[10]).personId).GetAttribute("Name"));
-				Assert.Equal("A5FOUND1.AK000001", login.SelectSingleNode("Domain/AuthenticationDomain/@ObjRef").Value);
 				Assert.Empty(parent.Messages);
 			}
 		}
