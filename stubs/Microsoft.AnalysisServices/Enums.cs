@@ -1,4 +1,4 @@
-// Stand-in for AMO's enumerations (assembly Microsoft.AnalysisServices): only the values 001_ABMServer/src and
+// Stand-in for AMO's enumerations (assembly Microsoft.AnalysisServices): only the values ABMServer and
 // its SSAS control use, plus the ones a value needs beside it (Unprocessed, Standard).
 using System;
 

@@ -1,6 +1,6 @@
-// Stand-in for AMO (Analysis Management Objects, assembly Microsoft.AnalysisServices), which 001_ABMServer
+// Stand-in for AMO (Analysis Management Objects, assembly Microsoft.AnalysisServices), which ABMServer
 // builds and manages cubes with. No registry serves it and no Analysis Services server runs here, so this
-// project gives the calls in 001_ABMServer/src an in-process server (Server.cs). This file holds the base of the
+// project gives the calls in ABMServer an in-process server (Server.cs). This file holds the base of the
 // model objects, the one collection type behind all of AMO's collections, and AmoException.
 using System;
 using System.Collections;

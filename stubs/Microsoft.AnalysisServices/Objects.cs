@@ -1,5 +1,5 @@
 // Stand-in for AMO's model objects (assembly Microsoft.AnalysisServices): databases, cubes, dimensions, data
-// source views, roles, permissions, bindings and the rest, with only the members 001_ABMServer/src and its
+// source views, roles, permissions, bindings and the rest, with only the members ABMServer and its
 // SSAS control use. They keep what is set on them; Update, Drop and Process are in MajorObject.
 using System;
 using System.Data;

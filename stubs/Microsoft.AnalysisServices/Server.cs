@@ -1,5 +1,5 @@
 // Stand-in for AMO's Server and traces (assembly Microsoft.AnalysisServices), written from the calls in
-// 001_ABMServer/src. Connect reaches an in-process server when the name is this machine; a server's databases,
+// ABMServer. Connect reaches an in-process server when the name is this machine; a server's databases,
 // and the traces saved on it with Update, live as long as the process, so every Server connected to the same
 // name sees its databases. Update and Process raise trace events to the started traces of that server, and
 // CancelCommand stops a session's running command.

@@ -1,5 +1,5 @@
 // Stand-in for SAS.Shared.UtilityFunctions from the maker's shared library, which can't be had here.
-// 001_ABMServer calls only PWDecode (XML/OrosCommand/OlapServerXml.cs). This project has no encoding of its
+// ABMServer calls only PWDecode (XML/OrosCommand/OlapServerXml.cs). This project has no encoding of its
 // own for stored passwords, so the password is returned as stored.
 namespace SAS.Shared
 {

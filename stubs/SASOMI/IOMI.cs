@@ -1,5 +1,5 @@
 // Stand-in for the metadata server's COM client library SASOMI (interface IOMI), which can't be
-// had here. Written from the calls of 002_dbupgrade/src/SasMetadataManager.cs only.
+// had here. Written from the calls of dbupgrade/SasMetadataManager.cs only.
 namespace SASOMI
 {
 	/// <summary>

@@ -1,5 +1,5 @@
 // Stand-in for the metadata server's COM client library SASObjectManager (ObjectFactory), which
-// can't be had here. Written from the calls of 002_dbupgrade/src/SasMetadataManager.cs only.
+// can't be had here. Written from the calls of dbupgrade/SasMetadataManager.cs only.
 // The server is the one on this machine: its content is read from an XML data file, which the
 // appSettings key SASMetadataServerData names (relative to the program folder; the default is the
 // SASMetadataServer.xml this project ships there).

@@ -1,5 +1,5 @@
 // Stand-in for the metadata server's COM client library SASObjectManager (ServerDef), which can't
-// be had here. Written from the calls of 002_dbupgrade/src/SasMetadataManager.cs only.
+// be had here. Written from the calls of dbupgrade/SasMetadataManager.cs only.
 namespace SASObjectManager
 {
 	public enum Protocols

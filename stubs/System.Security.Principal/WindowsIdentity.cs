@@ -1,5 +1,5 @@
 // Stand-in for the members of System.Security.Principal.WindowsIdentity and WindowsImpersonationContext that
-// 001_ABMServer uses. Mono does not implement WindowsIdentity.ImpersonationLevel (it throws), and
+// ABMServer uses. Mono does not implement WindowsIdentity.ImpersonationLevel (it throws), and
 // Server.Connect logs it before connecting, so ABMServer compiles this file in when not building on Windows
 // (see ABMServer.csproj); the compiler then prefers these types over mscorlib's (warning CS0436). A Windows
 // build keeps the real ones. Internal, so that nothing referencing ABMServer sees two such types.
