@@ -52,13 +52,11 @@ namespace ABMServer.OLAP.Helpers
         {
             // The counter and the report attribute rise on every call, even when the per-message
             // limit drops the detail entry, so the totals can exceed the number of entry elements.
-            long eValue = this.m_nInformations + 1;
-            this.m_nInformations = eValue;
+            this.m_nInformations++;
 
-            m_oReport.Attributes[AbmXmlTags.ABCXML_INFO_COUNT_ATTR].Value = eValue.ToString(CultureInfo.InvariantCulture);
+            m_oReport.Attributes[AbmXmlTags.ABCXML_INFO_COUNT_ATTR].Value = this.m_nInformations.ToString(CultureInfo.InvariantCulture);
 
-            EErrorLevel eErrorLevel = EErrorLevel.eErrInformation;
-            this.AddMessageEntry(eErrorLevel, nMessageResourceId, szEntryTitleDescription, szEntryDetails);
+            this.AddMessageEntry(EErrorLevel.eErrInformation, nMessageResourceId, szEntryTitleDescription, szEntryDetails);
         }
 
         public void AddInformationMessageEntryWithContext(
@@ -69,13 +67,11 @@ namespace ABMServer.OLAP.Helpers
             int pId,
             int scId)
         {
-            long eValue = this.m_nInformations + 1;
-            this.m_nInformations = eValue;
+            this.m_nInformations++;
 
-            m_oReport.Attributes[AbmXmlTags.ABCXML_INFO_COUNT_ATTR].Value = eValue.ToString(CultureInfo.InvariantCulture);
+            m_oReport.Attributes[AbmXmlTags.ABCXML_INFO_COUNT_ATTR].Value = this.m_nInformations.ToString(CultureInfo.InvariantCulture);
 
-            EErrorLevel eErrorLevel = EErrorLevel.eErrInformation;
-            this.AddMessageEntryWithContext(eErrorLevel, nMessageResourceId, szEntryTitleDescription, szEntryDetails, cubeId, pId, scId);
+            this.AddMessageEntryWithContext(EErrorLevel.eErrInformation, nMessageResourceId, szEntryTitleDescription, szEntryDetails, cubeId, pId, scId);
         }
 
         public void AddWarningMessageEntry(
@@ -83,12 +79,10 @@ namespace ABMServer.OLAP.Helpers
             string szEntryTitleDescription,
             string szEntryDetails)
         {
-            long eValue = this.m_nWarnings + 1;
-            this.m_nWarnings = eValue;
+            this.m_nWarnings++;
 
-            m_oReport.Attributes[AbmXmlTags.ABCXML_WARNING_COUNT_ATTR].Value = eValue.ToString(CultureInfo.InvariantCulture);
-            EErrorLevel eErrorLevel = EErrorLevel.eErrWarning;
-            this.AddMessageEntry(eErrorLevel, nMessageResourceId, szEntryTitleDescription, szEntryDetails);
+            m_oReport.Attributes[AbmXmlTags.ABCXML_WARNING_COUNT_ATTR].Value = this.m_nWarnings.ToString(CultureInfo.InvariantCulture);
+            this.AddMessageEntry(EErrorLevel.eErrWarning, nMessageResourceId, szEntryTitleDescription, szEntryDetails);
         }
 
         public void AddErrorMessageEntry(
@@ -96,12 +90,10 @@ namespace ABMServer.OLAP.Helpers
             string szEntryTitleDescription,
             string szEntryDetails)
         {
-            long eValue = this.m_nErrors + 1;
-            this.m_nErrors = eValue;
+            this.m_nErrors++;
 
-            m_oReport.Attributes[AbmXmlTags.ABCXML_ERROR_COUNT_ATTR].Value = eValue.ToString(CultureInfo.InvariantCulture);
-            EErrorLevel eErrorLevel = EErrorLevel.eErrError;
-            this.AddMessageEntry(eErrorLevel, nMessageResourceId, szEntryTitleDescription, szEntryDetails);
+            m_oReport.Attributes[AbmXmlTags.ABCXML_ERROR_COUNT_ATTR].Value = this.m_nErrors.ToString(CultureInfo.InvariantCulture);
+            this.AddMessageEntry(EErrorLevel.eErrError, nMessageResourceId, szEntryTitleDescription, szEntryDetails);
         }
 
         public void AddErrorMessageEntryWithContext(
@@ -112,12 +104,10 @@ namespace ABMServer.OLAP.Helpers
             int pId,
             int scId)
         {
-            long eValue = this.m_nErrors + 1;
-            this.m_nErrors = eValue;
+            this.m_nErrors++;
 
-            m_oReport.Attributes[AbmXmlTags.ABCXML_ERROR_COUNT_ATTR].Value = eValue.ToString(CultureInfo.InvariantCulture);
-            EErrorLevel eErrorLevel = EErrorLevel.eErrError;
-            this.AddMessageEntryWithContext(eErrorLevel, nMessageResourceId, szEntryTitleDescription, szEntryDetails, cubeId, pId, scId);
+            m_oReport.Attributes[AbmXmlTags.ABCXML_ERROR_COUNT_ATTR].Value = this.m_nErrors.ToString(CultureInfo.InvariantCulture);
+            this.AddMessageEntryWithContext(EErrorLevel.eErrError, nMessageResourceId, szEntryTitleDescription, szEntryDetails, cubeId, pId, scId);
         }
 
 
@@ -126,12 +116,10 @@ namespace ABMServer.OLAP.Helpers
             string szEntryTitleDescription,
             string szEntryDetails)
         {
-            long eValue = this.m_nFatalErrors + 1;
-            this.m_nFatalErrors = eValue;
+            this.m_nFatalErrors++;
 
-            m_oReport.Attributes[AbmXmlTags.ABCXML_FATAL_COUNT_ATTR].Value = eValue.ToString(CultureInfo.InvariantCulture);
-            EErrorLevel eErrorLevel = EErrorLevel.eErrFatal;
-            this.AddMessageEntry(eErrorLevel, nMessageResourceId, szEntryTitleDescription, szEntryDetails);
+            m_oReport.Attributes[AbmXmlTags.ABCXML_FATAL_COUNT_ATTR].Value = this.m_nFatalErrors.ToString(CultureInfo.InvariantCulture);
+            this.AddMessageEntry(EErrorLevel.eErrFatal, nMessageResourceId, szEntryTitleDescription, szEntryDetails);
         }
 
         /// <summary>
@@ -140,10 +128,10 @@ namespace ABMServer.OLAP.Helpers
         /// </summary>
         public void AddCubeContextErrors(CubeContextStatuses statuses)
         {
-            Dictionary<CubeContextStatus, CubeException> keys = statuses.GetMap();
-            foreach(CubeContextStatus ccs in keys.Keys)
+            Dictionary<CubeContextStatus, CubeException> statusMap = statuses.GetMap();
+            foreach(CubeContextStatus ccs in statusMap.Keys)
             {
-                CubeException ex = keys[ccs];
+                CubeException ex = statusMap[ccs];
                 LogHelper.Log(string.Format("AddCubeContextErrors: p{0} s{1} - status {2} - msg {3}", ccs.periodId, ccs.scenarioId, ex.status, ex.strMessage));
                 if(ccs.periodId > 0)
                     this.UpdateOrosCubeContext(ccs.cubeId, ccs.periodId, ccs.scenarioId, ex.GetStatus(), ex.strMessage);
@@ -189,7 +177,6 @@ namespace ABMServer.OLAP.Helpers
             string szEntryTitleDescription,
             string szEntryDetails)
         {
-            long nTempMessageResourceId = nMessageResourceId;
             bool bFound = false;
             //  Check if a message with this ID already exists.
             XmlNodeList oMessageList;
@@ -197,7 +184,7 @@ namespace ABMServer.OLAP.Helpers
 
             // Matching is on resource id first and level second, so the same id can have one
             // element per level. Example: id 7 as warning and as error gives two elements.
-            string xpath = "//" + AbmXmlTags.ABCXML_MESSAGE_TAG + "[@" + AbmXmlTags.ABCXML_RESOURCE_ID_ATTR + "='" + nTempMessageResourceId + "']";
+            string xpath = "//" + AbmXmlTags.ABCXML_MESSAGE_TAG + "[@" + AbmXmlTags.ABCXML_RESOURCE_ID_ATTR + "='" + nMessageResourceId + "']";
             oMessageList = this.m_oReport.SelectNodes(xpath);
             if (oMessageList.Count > 0)
             {
@@ -218,14 +205,13 @@ namespace ABMServer.OLAP.Helpers
             // for the same pair are ignored.
             if (!bFound)
             {
-                string szEntryDescription = szEntryTitleDescription;
                 oNewNode = this.m_CubeErrorReporterDoc.CreateElement(AbmXmlTags.ABCXML_MESSAGE_TAG);
                 XmlAttribute oNewAttribute = this.m_CubeErrorReporterDoc.CreateAttribute(AbmXmlTags.ABCXML_RESOURCE_ID_ATTR);
-                oNewAttribute.Value = nTempMessageResourceId.ToString(CultureInfo.InvariantCulture);
+                oNewAttribute.Value = nMessageResourceId.ToString(CultureInfo.InvariantCulture);
                 oNewNode.Attributes.Append(oNewAttribute);
 
                 oNewAttribute = this.m_CubeErrorReporterDoc.CreateAttribute(AbmXmlTags.ABCXML_DESCRIPTION_ATTR);
-                oNewAttribute.Value = szEntryDescription;
+                oNewAttribute.Value = szEntryTitleDescription;
                 oNewNode.Attributes.Append(oNewAttribute);
 
                 oNewAttribute = this.m_CubeErrorReporterDoc.CreateAttribute(AbmXmlTags.ABCXML_ENTRY_COUNT_ATTR);
@@ -271,7 +257,6 @@ namespace ABMServer.OLAP.Helpers
             int pId,
             int scId)
         {
-            long nTempMessageResourceId = nMessageResourceId;
             bool bFound = false;
             //  Check if a message with this ID already exists.
             XmlNodeList oMessageList;
@@ -279,7 +264,7 @@ namespace ABMServer.OLAP.Helpers
 
             // The lookup ignores context attributes, so messages from different cubes or periods
             // with one id and level share an element.
-            oMessageList = this.m_oReport.SelectNodes("//" + AbmXmlTags.ABCXML_MESSAGE_TAG + "[@" + AbmXmlTags.ABCXML_RESOURCE_ID_ATTR + "='" + nTempMessageResourceId + "']");
+            oMessageList = this.m_oReport.SelectNodes("//" + AbmXmlTags.ABCXML_MESSAGE_TAG + "[@" + AbmXmlTags.ABCXML_RESOURCE_ID_ATTR + "='" + nMessageResourceId + "']");
             if (oMessageList.Count > 0)
             {
                 for (int i = 0; i < oMessageList.Count; i++)
@@ -296,14 +281,13 @@ namespace ABMServer.OLAP.Helpers
 
             if (!bFound)
             {
-                string szEntryDescription = szEntryTitleDescription;
                 oNewNode = this.m_CubeErrorReporterDoc.CreateElement(AbmXmlTags.ABCXML_MESSAGE_TAG);
                 XmlAttribute oNewAttribute = this.m_CubeErrorReporterDoc.CreateAttribute(AbmXmlTags.ABCXML_RESOURCE_ID_ATTR);
-                oNewAttribute.Value = nTempMessageResourceId.ToString(CultureInfo.InvariantCulture);
+                oNewAttribute.Value = nMessageResourceId.ToString(CultureInfo.InvariantCulture);
                 oNewNode.Attributes.Append(oNewAttribute);
 
                 oNewAttribute = this.m_CubeErrorReporterDoc.CreateAttribute(AbmXmlTags.ABCXML_DESCRIPTION_ATTR);
-                oNewAttribute.Value = szEntryDescription;
+                oNewAttribute.Value = szEntryTitleDescription;
                 oNewNode.Attributes.Append(oNewAttribute);
 
                 oNewAttribute = this.m_CubeErrorReporterDoc.CreateAttribute(AbmXmlTags.ABCXML_ENTRY_COUNT_ATTR);
@@ -316,17 +300,17 @@ namespace ABMServer.OLAP.Helpers
 
                 // context
                 oNewAttribute = this.m_CubeErrorReporterDoc.CreateAttribute(AbmXmlTags.ABCXML_CUBE_ID_TAG);
-                oNewAttribute.Value = Convert.ToInt32(cubeId).ToString();
+                oNewAttribute.Value = cubeId.ToString();
                 oNewNode.Attributes.Append(oNewAttribute);
 
                 // context
                 oNewAttribute = this.m_CubeErrorReporterDoc.CreateAttribute(AbmXmlTags.ABCXML_PERIOD_ID_ATTR);
-                oNewAttribute.Value = Convert.ToInt32(pId).ToString();
+                oNewAttribute.Value = pId.ToString();
                 oNewNode.Attributes.Append(oNewAttribute);
 
                 // context
                 oNewAttribute = this.m_CubeErrorReporterDoc.CreateAttribute(AbmXmlTags.ABCXML_SCENARIO_ID_ATTR);
-                oNewAttribute.Value = Convert.ToInt32(scId).ToString();
+                oNewAttribute.Value = scId.ToString();
                 oNewNode.Attributes.Append(oNewAttribute);
 
                 this.m_oReport.AppendChild(oNewNode);
@@ -363,13 +347,13 @@ namespace ABMServer.OLAP.Helpers
                 return;
             XmlAttribute stat = ccNode.Attributes["Status"];
             stat.Value = ((int)status).ToString();
-            XmlAttribute old_cc_msg = ccNode.Attributes["Message"];
-            if(old_cc_msg == null)
+            XmlAttribute message_attr = ccNode.Attributes["Message"];
+            if(message_attr == null)
             {
-                old_cc_msg = m_CubeErrorReporterDoc.CreateAttribute("Message");
-                ccNode.Attributes.Append(old_cc_msg);
+                message_attr = m_CubeErrorReporterDoc.CreateAttribute("Message");
+                ccNode.Attributes.Append(message_attr);
             }
-            old_cc_msg.Value = msg;
+            message_attr.Value = msg;
         }
 
 
@@ -487,8 +471,7 @@ namespace ABMServer.OLAP.Helpers
                 }
                 return false;
             }
-            CubeException ex2 = this.GetException(cube, period, scenario);
-            return ex2.HasException();
+            return this.GetException(cube, period, scenario).HasException();
         }
 
         /// <summary>
@@ -501,11 +484,9 @@ namespace ABMServer.OLAP.Helpers
             if(key == null)
             {
                 key = new CubeContextStatus(cube, period, scenario);
-                CubeException val = new CubeException();
-                this.CubeContextStatusMap[key] = val;
+                this.CubeContextStatusMap[key] = new CubeException();
             }
-            CubeException ex = this.CubeContextStatusMap[key];
-            return ex;
+            return this.CubeContextStatusMap[key];
         }
 
         private CubeContextStatus GetKey(int cube, int period, int scenario)
