@@ -429,7 +429,7 @@ namespace ABMServer.OLAP
             return null;
         }
 
-        private ProgressEventHandler Develop_doThisProgressEventHandling;
+        private ProgressEventHandler _progressHandler;
         /// <summary>
         /// Thread-safe subscription point for cube build progress. Derived classes report through
         /// FireProgress.
@@ -445,12 +445,12 @@ namespace ABMServer.OLAP
                 // subscription is lost.
                 do
                 {
-                    wasHandler = Develop_doThisProgressEventHandling;
+                    wasHandler = _progressHandler;
                     updatedHandler = (ProgressEventHandler)
                        Delegate.Combine(wasHandler, value);
                 } while (wasHandler !=
                          Interlocked.CompareExchange<ProgressEventHandler>
-                              (ref Develop_doThisProgressEventHandling, updatedHandler, wasHandler));
+                              (ref _progressHandler, updatedHandler, wasHandler));
             }
             remove
             {
@@ -460,16 +460,16 @@ namespace ABMServer.OLAP
                 // handler sets the field back to null.
                 do
                 {
-                    wasHandler = Develop_doThisProgressEventHandling;
+                    wasHandler = _progressHandler;
                     updatedHandler = (ProgressEventHandler)
                        Delegate.Remove(wasHandler, value);
                 } while (wasHandler !=
                          Interlocked.CompareExchange<ProgressEventHandler>
-                              (ref Develop_doThisProgressEventHandling, updatedHandler, wasHandler));
+                              (ref _progressHandler, updatedHandler, wasHandler));
             }
         }
 
-        private ProgressEventHandler Develop_doThisDebugProgressEventHandling;
+        private ProgressEventHandler _debugProgressHandler;
         /// <summary>
         /// Thread-safe subscription point for debug output during cube builds. Derived classes
         /// report through FireDebugProgress and DebugLog.
@@ -484,24 +484,24 @@ namespace ABMServer.OLAP
                     // The debug event uses the same lock-free combine and retry scheme as
                     // OnCubeProgress. It is a separate field, so debug and normal progress
                     // subscribers are independent.
-                    wasHandler = Develop_doThisDebugProgressEventHandling;
+                    wasHandler = _debugProgressHandler;
                     updatedHandler = (ProgressEventHandler)
                        Delegate.Combine(wasHandler, value);
                 } while (wasHandler !=
                          Interlocked.CompareExchange<ProgressEventHandler>
-                              (ref Develop_doThisDebugProgressEventHandling, updatedHandler, wasHandler));
+                              (ref _debugProgressHandler, updatedHandler, wasHandler));
             }
             remove
             {
                 ProgressEventHandler wasHandler, updatedHandler;
                 do
                 {
-                    wasHandler = Develop_doThisDebugProgressEventHandling;
+                    wasHandler = _debugProgressHandler;
                     updatedHandler = (ProgressEventHandler)
                        Delegate.Remove(wasHandler, value);
                 } while (wasHandler !=
                          Interlocked.CompareExchange<ProgressEventHandler>
-                              (ref Develop_doThisDebugProgressEventHandling, updatedHandler, wasHandler));
+                              (ref _debugProgressHandler, updatedHandler, wasHandler));
             }
         }
 
@@ -778,7 +778,7 @@ namespace ABMServer.OLAP
             // will propagate out to the caller of FireProgress.
             // The field is copied first, so an unsubscribe on another thread cannot empty it
             // between the check and the call.
-            ProgressEventHandler handler = Develop_doThisProgressEventHandling;
+            ProgressEventHandler handler = _progressHandler;
             if (handler != null)
             {
                 //
@@ -792,7 +792,7 @@ namespace ABMServer.OLAP
         {
             // Debug messages are raised only when there is a subscriber. They travel on a separate
             // channel from normal progress.
-            ProgressEventHandler handler = Develop_doThisDebugProgressEventHandling;
+            ProgressEventHandler handler = _debugProgressHandler;
             if (handler != null)
             {
                 //

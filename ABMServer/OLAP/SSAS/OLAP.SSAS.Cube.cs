@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using Microsoft.AnalysisServices;
 using SAS.Shared;
 using System.Runtime.InteropServices;
-using System.Threading;
 using ABMServer.OLAP.Helpers;
 using ABMServer.OLAP.SSAS.Interfaces;
 using amo = Microsoft.AnalysisServices;
@@ -58,42 +57,10 @@ namespace ABMServer.OLAP.SSAS
 
         #region Events
 
-        private EventHandler<ReportProgressArgs> _reportProgress;
         /// <summary>
         /// Wrapper around re-fired events from children, namely dimensions
         /// </summary>
-        public event EventHandler<ReportProgressArgs> OnReportProgress
-        {
-            add
-            {
-                // Lock-free add: the combined delegate is stored only if the field still holds the
-                // snapshot it was built from; otherwise the loop retries with the newer value, so
-                // a concurrent subscribe is never lost.
-                EventHandler<ReportProgressArgs> handler = this._reportProgress;
-                EventHandler<ReportProgressArgs> comparand;
-                do
-                {
-                    comparand = handler;
-                    EventHandler<ReportProgressArgs> value2 = (EventHandler<ReportProgressArgs>)Delegate.Combine(comparand, value);
-                    handler = Interlocked.CompareExchange<EventHandler<ReportProgressArgs>>(ref this._reportProgress, value2, comparand);
-                }
-                while (handler != comparand);
-            }
-            remove
-            {
-                // Same compare-and-swap retry as add, so concurrent unsubscribes never overwrite
-                // one another.
-                EventHandler<ReportProgressArgs> handler = this._reportProgress;
-                EventHandler<ReportProgressArgs> comparand;
-                do
-                {
-                    comparand = handler;
-                    EventHandler<ReportProgressArgs> value2 = (EventHandler<ReportProgressArgs>)Delegate.Remove(comparand, value);
-                    handler = Interlocked.CompareExchange<EventHandler<ReportProgressArgs>>(ref this._reportProgress, value2, comparand);
-                }
-                while (handler != comparand);
-            }
-        }
+        public event EventHandler<ReportProgressArgs> OnReportProgress;
 
         #endregion
 
@@ -285,7 +252,7 @@ namespace ABMServer.OLAP.SSAS
         /// cube and its "ABMDSV"+name data source view and resets every context status; an
         /// incremental one leaves them in place for Create to reuse.
         /// </summary>
-        private void CheckCanBuildIncrmentally()
+        private void CheckCanBuildIncrementally()
         {
             // An incremental status of 0 at the command level forces a full rebuild of every cube,
             // whatever the cube's own status is.
@@ -450,7 +417,7 @@ namespace ABMServer.OLAP.SSAS
         {
             // Must run first: it may drop the cube, so the Find below then takes the branch that
             // builds it anew and adds every partition.
-            this.CheckCanBuildIncrmentally();
+            this.CheckCanBuildIncrementally();
 
             this._amoCube = Parent.amoDB.Cubes.Find(this._name);
             if (this._amoCube != null)
@@ -473,8 +440,7 @@ namespace ABMServer.OLAP.SSAS
                     PartitionCollection curPartitionCollection = this._measure_group.Partitions;                                        
                     for (int i = curPartitionCollection.Count - 1; i >= 0; i--)
                     {
-                        String tmpPartitionName = curPartitionCollection[i].Name;
-                        partitionNamesList.Add(tmpPartitionName);
+                        partitionNamesList.Add(curPartitionCollection[i].Name);
                     }
 
                     List<Context> contexts = this.com_cube.Contexts;
@@ -607,7 +573,7 @@ namespace ABMServer.OLAP.SSAS
 
                 string tview = this._comCube.PublicView;
                 string cube_type_prefix = "";
-                string submodel_table_name = "";
+                string where_clause = "";
 
                 // SSC and RC views have period and scenario columns prefixed with OLAPControl.sCmn
                 // and an underscore; MSC and every other type use no prefix.
@@ -616,7 +582,7 @@ namespace ABMServer.OLAP.SSAS
                 else if (com_cube.Type.CompareTo("MSC") == 0)
                     cube_type_prefix = "";
 
-                string aa = " WHERE ";
+                string where_keyword = " WHERE ";
                 String partition_name = this._comCube.Name + context.PeriodId + context.ScenarioId;
                 string pid = string.Format("{0}.{1}", CSSAS.QuotedName(tview), CSSAS.QuotedName(cube_type_prefix + "PeriodId"));
                 string sid = string.Format("{0}.{1}", CSSAS.QuotedName(tview), CSSAS.QuotedName(cube_type_prefix + "ScenarioId"));
@@ -625,11 +591,11 @@ namespace ABMServer.OLAP.SSAS
                 {
                     // Oracle stores unquoted identifiers in upper case, so the qualified column
                     // names are upper-cased to match. {1:0} writes the ids without decimals.
-                    submodel_table_name += aa + string.Format("({0}={1:0} and {2}={3:0})", pid.ToUpper(), context.PeriodId, sid.ToUpper(), context.ScenarioId);
+                    where_clause += where_keyword + string.Format("({0}={1:0} and {2}={3:0})", pid.ToUpper(), context.PeriodId, sid.ToUpper(), context.ScenarioId);
                 }
                 else
                 {
-                    submodel_table_name += aa + string.Format("({0}={1:0} and {2}={3:0})", pid, context.PeriodId, sid, context.ScenarioId);
+                    where_clause += where_keyword + string.Format("({0}={1:0} and {2}={3:0})", pid, context.PeriodId, sid, context.ScenarioId);
                 }
 
                 string query;
@@ -648,7 +614,7 @@ namespace ABMServer.OLAP.SSAS
                 Microsoft.AnalysisServices.Partition p = this._measure_group.Partitions.Add(partition_name, partition_name);
                 // Each partition selects from the same view, filtered by its own period and
                 // scenario, so partitions never overlap for different contexts.
-                p.Source = new QueryBinding(this._amoCube.DataSource.ID, query + submodel_table_name);
+                p.Source = new QueryBinding(this._amoCube.DataSource.ID, query + where_clause);
                 p.ProcessingMode = Microsoft.AnalysisServices.ProcessingMode.Regular;
                 p.StorageMode = Microsoft.AnalysisServices.StorageMode.Molap;
                 p.Description = "P" + context.PeriodId.ToString() + "S" + context.ScenarioId.ToString();
@@ -872,12 +838,12 @@ namespace ABMServer.OLAP.SSAS
             RegularMeasureGroupDimension rd = this._measure_group.Dimensions.Add(d.ID);
             // If the key attribute is already on the measure-group dimension, the granularity and
             // key-column setup is assumed done and skipped.
-            MeasureGroupAttribute emra = rd.Attributes.Find(abm_dimension.amoDimension.KeyAttribute.ID);
-            if (emra != null)
+            MeasureGroupAttribute granularity_attribute = rd.Attributes.Find(abm_dimension.amoDimension.KeyAttribute.ID);
+            if (granularity_attribute != null)
                 return;
 
-            emra = rd.Attributes.Add(abm_dimension.amoDimension.KeyAttribute.ID);
-            emra.Type = MeasureGroupAttributeType.Granularity;
+            granularity_attribute = rd.Attributes.Add(abm_dimension.amoDimension.KeyAttribute.ID);
+            granularity_attribute.Type = MeasureGroupAttributeType.Granularity;
             
             string tview = com_cube.PublicView;
             string fact_col = abm_dimension.comDimension.FactTableField;
@@ -890,7 +856,7 @@ namespace ABMServer.OLAP.SSAS
 
             // The granularity attribute joins to the fact view through the dimension's fact-table
             // field, upper-cased on Oracle as with other identifiers.
-            emra.KeyColumns.Add(Parent.Parent.Parent.CreateDataItem(this.CubeDSV, tview, fact_col));
+            granularity_attribute.KeyColumns.Add(Parent.Parent.Parent.CreateDataItem(this.CubeDSV, tview, fact_col));
         }
 
         /// <summary>
@@ -1112,7 +1078,7 @@ namespace ABMServer.OLAP.SSAS
         {
             // The field is copied before the null check and the call, so a concurrent
             // unsubscribe between the two cannot cause a NullReferenceException.
-            EventHandler<ReportProgressArgs> handler = this._reportProgress;
+            EventHandler<ReportProgressArgs> handler = this.OnReportProgress;
             if (handler != null)
                 handler(this, new ReportProgressArgs(CalculateCubePercentage(), message));
         }
