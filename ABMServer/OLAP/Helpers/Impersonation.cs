@@ -57,16 +57,16 @@ namespace ABMServer.OLAP.Helpers
             }
                 
             WindowsIdentity tempWindowsIdentity;
-            IntPtr hImpersonationToken = IntPtr.Zero;
+            IntPtr hLogonToken = IntPtr.Zero;
             PrimaryImpersonationToken = IntPtr.Zero;
             if (LogonUser(userName, domain_or_machineName, password, LOGON32_LOGON_INTERACTIVE,
-                LOGON32_PROVIDER_DEFAULT, ref hImpersonationToken) != 0)
+                LOGON32_PROVIDER_DEFAULT, ref hLogonToken) != 0)
             {
                 // Level 2 is the impersonation level passed to DuplicateToken; the duplicate is
                 // the token the new identity is built on. The logon token is closed once it is
                 // duplicated, and the duplicate once the identity holds its own copy.
-                int duplicated = DuplicateToken(hImpersonationToken, 2, ref PrimaryImpersonationToken);
-                CloseHandle(hImpersonationToken);
+                int duplicated = DuplicateToken(hLogonToken, 2, ref PrimaryImpersonationToken);
+                CloseHandle(hLogonToken);
                 if (duplicated != 0)
                 {
                     tempWindowsIdentity = new WindowsIdentity(PrimaryImpersonationToken);

@@ -100,9 +100,7 @@ namespace ABMServer.OLAP.SSAS
         {
             get
             {
-                string alias;
-                alias = String.Format("{0}{1}", _com_stage.Name, _com_dimension.InternalName);
-                return alias;
+                return String.Format("{0}{1}", _com_stage.Name, _com_dimension.InternalName);
             }
         }
 
@@ -401,8 +399,7 @@ namespace ABMServer.OLAP.SSAS
             {
                 // The default member is an MDX key reference. With a key attribute "Dst Module
                 // Key" and final module 12, it gives "[Dst Module Key].&[12]".
-                string final_driver_member_id = "[" + key_name + "].&[" + _com_stage.FinalModule + "]";
-                star_module_attrib.DefaultMember = final_driver_member_id;
+                star_module_attrib.DefaultMember = "[" + key_name + "].&[" + _com_stage.FinalModule + "]";
             }
 
             star_module_attrib.AttributeHierarchyVisible = false;

@@ -98,16 +98,16 @@ namespace ABMServer.OLAP.SSAS
                 this.Log("drop cube: " + c);
                 need_update = true;
                 List<Microsoft.AnalysisServices.Dimension> userDimensions = new List<Microsoft.AnalysisServices.Dimension>();
-                bool isMetadataCube = false;
+                bool isMSCCube = false;
                 // Only a cube annotated as "MSC" also takes its "user" dimensions with it. They
                 // are gathered before the cube is dropped, while its dimension list can still be
                 // walked.
                 Annotation cubeAnnotation = cube.Annotations.Find("cube_type");
                 if (cubeAnnotation != null && cubeAnnotation.Value.Value == "MSC")
                 {
-                    isMetadataCube = true;
+                    isMSCCube = true;
                 }
-                if (isMetadataCube)
+                if (isMSCCube)
                 {
                     foreach (CubeDimension cubeDimension in cube.Dimensions)
                     {
@@ -815,15 +815,14 @@ namespace ABMServer.OLAP.SSAS
             }
             _parent.Parent.AddFactTable(dsv, cube.com_cube, this._cube_command);
 
-            List<string> added_tables = new List<string>();
             foreach (ABMServer.XML.CubeCommand.Stage stage in cube.com_cube.Stages)
             {
                 foreach (ABMServer.XML.CubeCommand.Dimension dim in stage.Dimensions)
                 {
                     string fact_table = cube.com_cube.PublicView;
-                    string fact_table_name = dim.FactTableField;
+                    string fact_column = dim.FactTableField;
                     string dimension_table = dim.DimensionTable;
-                    string dimension_table_name = dim.DimensionTableField;
+                    string dimension_column = dim.DimensionTableField;
 
                     // XlateSpace is applied to the alias and table names before they are used in
                     // the view, so the names here match what AddTable and AddRelation expect.
@@ -832,10 +831,8 @@ namespace ABMServer.OLAP.SSAS
                     dimension_table = OLAPControl.XlateSpace(dimension_table);
                     this.DebugLog("dsv dimension: " + qualified_dimension_table_alias + " (" + dimension_table + ")");
                     _parent.Parent.AddTable(dsv, dimension_table, qualified_dimension_table_alias, dim.IsBuiltin);
-                    _parent.Parent.AddRelation(dsv, fact_table, fact_table_name,
-                        qualified_dimension_table_alias, dimension_table_name);
-
-                    added_tables.Add(dim.DimensionTable);
+                    _parent.Parent.AddRelation(dsv, fact_table, fact_column,
+                        qualified_dimension_table_alias, dimension_column);
                 }
             }
             this.DebugLog("done.");

@@ -51,7 +51,7 @@ namespace ABMServer.OLAP.SSAS
 
         public bool IsConnected
         {
-            get { return _amoServer == null || !_amoServer.Connected ? false : true; }
+            get { return _amoServer != null && _amoServer.Connected; }
         }
 
         public CSSAS Parent

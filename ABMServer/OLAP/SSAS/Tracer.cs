@@ -23,16 +23,16 @@ namespace ABMServer.OLAP.SSAS
             this.server = server;
             // The trace name includes the session id so each session has its own trace; a leftover
             // trace with that name is stopped and removed before re-adding.
-            string s = "ABMTracer " + server.SessionID;
-            trace = server.Traces.Find(s);
+            string trace_name = "ABMTracer " + server.SessionID;
+            trace = server.Traces.Find(trace_name);
             if (trace != null)
             {
                 if (trace.IsStarted)
                     trace.Stop();
-                server.Traces.Remove(s);
+                server.Traces.Remove(trace_name);
             }
 
-            trace = server.Traces.Add(s, s);
+            trace = server.Traces.Add(trace_name, trace_name);
             // Each event subscribes only to the columns that class carries, as set up in
             // setup_trace_event.
             trace.Events.Add(setup_trace_event(TraceEventClass.CommandBegin));
