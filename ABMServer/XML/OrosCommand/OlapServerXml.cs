@@ -108,10 +108,9 @@ namespace ABMServer.XML.OrosCommand
 			{
 				cmd.MetaDataServer = Server;
 				cmd.UserName = UserName;
-				String pw = Password;
 				// The stored Password stays encoded; only the generated command carries the
 				// decoded value.
-				cmd.Password = UtilityFunctions.PWDecode(pw);
+				cmd.Password = UtilityFunctions.PWDecode(Password);
 				cmd.Port = Port;
 				cmd.Protocol = Protocol;
 				cmd.RepositoryName = RepositoryName;
