@@ -170,7 +170,7 @@ namespace dbupgrade
 			return WindowsIdentity.GetCurrent().User.Value;
 		}
 
-		public static string ReadFileTostring(string strPath)
+		public static string ReadFileToString(string strPath)
 		{
 			using (StreamReader sRead = new StreamReader(strPath, Encoding.Default))
 			{

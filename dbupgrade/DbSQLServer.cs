@@ -87,22 +87,20 @@ namespace dbupgrade
 
         public override void Upgrade()
         {
-            DbVersion verCurrent = new DbVersion();
-            DbVersion verTarget = new DbVersion();
+            DbVersion verNew = new DbVersion();
+            DbVersion verInstalled = new DbVersion();
 
-            // verCurrent holds the version this setup ships. verTarget holds the version recorded
-            // in the installed admin database.
-            verCurrent.CopyFrom(DbLocals.GetNewSchemaVersion(DbLocals.DB_NAME_SQLSERVER));
-            verTarget.CopyFrom(GetSchemaVersion(DbLocals.EDbCategory.eDbAdmin));
+            verNew.CopyFrom(DbLocals.GetNewSchemaVersion(DbLocals.DB_NAME_SQLSERVER));
+            verInstalled.CopyFrom(GetSchemaVersion(DbLocals.EDbCategory.eDbAdmin));
             // The minor versions count only when the majors are equal, so 1.50 to 2.0 upgrades.
-            if (verCurrent.IsOlderThan(verTarget))
+            if (verNew.IsOlderThan(verInstalled))
                 throw (new DbSetupException(DbLocals.ERR_DATABASE_HAS_LATER_VERSION));
 
             // Both version checks below use the versions captured before UpgradeABMDatabase runs,
             // so they see the starting schema.
             if (IsUpgradeAvailable())
             {
-                if (verCurrent > verTarget)
+                if (verNew > verInstalled)
                 {
                     // Model IDs must be collected before the model upgrade, because
                     // ProcessOneStepUpgrade substitutes them into each per-model script.
@@ -112,17 +110,17 @@ namespace dbupgrade
                 }
 
                 // The column layout conversion runs only for a move from exactly 1.49 to 1.50.
-                if ((verTarget.GetMajor() == 1)
-                    && (verTarget.GetMinor() == 49)
-                    && (verCurrent.GetMajor() == 1)
-                    && (verCurrent.GetMinor() == 50))
+                if ((verInstalled.GetMajor() == 1)
+                    && (verInstalled.GetMinor() == 49)
+                    && (verNew.GetMajor() == 1)
+                    && (verNew.GetMinor() == 50))
                 {
                     ColumnLayoutUpgrade update = new ColumnLayoutUpgrade(
                         GetDbSettings().GetConnectionString(DbLocals.EDbCategory.eDbModel));
                     update.Start();
                 }
-                if ((verTarget.GetMajor() == 1)
-                    && (verTarget.GetMinor() < DbLocals.DB_USER_MIGRATE_VERSION)
+                if ((verInstalled.GetMajor() == 1)
+                    && (verInstalled.GetMinor() < DbLocals.DB_USER_MIGRATE_VERSION)
                     )
                 {
                     PopulateFastLoadOption();
@@ -1200,7 +1198,6 @@ namespace dbupgrade
             if (DbLocals.EDbCategory.eDbAdmin == eType)
             {
                 string strQuery = string.Empty;
-                string strSQLServer = GetDbSettings().GetAdminConnectionString();
 
                 try
                 {
@@ -1305,7 +1302,7 @@ namespace dbupgrade
 
             try
             {
-                strScript = DbLocals.ReadFileTostring(GetFullScriptPath(GetDataStockingScript()));
+                strScript = DbLocals.ReadFileToString(GetFullScriptPath(GetDataStockingScript()));
                 strScript = strScript.Replace(DbLocals.SQLSCRIPT_SQL_STATEMENT_TERMINATOR_GO,
                     DbLocals.SINGLE_SPACE_STRING);
 
@@ -1484,16 +1481,16 @@ namespace dbupgrade
                 return (true);
 
             // Create Database and Object Qualifier
-            string dbPrimaryChange = "2MB";
-            string dbLogChange = "1MB";
+            string strInitSize = "2MB";
+            string strFileGrowth = "1MB";
             string strQuery = string.Empty;
             string strFilePath = string.Empty;
 
             if (this.ABMDbCategory == DbLocals.EDbCategory.eDbAdmin
                 || this.ABMDbCategory == DbLocals.EDbCategory.eDbModel)
             {
-                dbPrimaryChange = "100MB";
-                dbLogChange = "20MB";
+                strInitSize = "100MB";
+                strFileGrowth = "20MB";
             }
 
             if (GetDbSettings().GetProductVersion() >= 9)
@@ -1503,14 +1500,14 @@ namespace dbupgrade
                     + " ON ("
                     + " NAME = " + strDbName + "_dat, "
                     + " FILENAME = '" + strFilePath + strDbName + "_dat.mdf'"
-                    + ", SIZE = " + dbPrimaryChange
+                    + ", SIZE = " + strInitSize
                     + ", MAXSIZE = UNLIMITED"
-                    + ", FILEGROWTH = " + dbLogChange
+                    + ", FILEGROWTH = " + strFileGrowth
                     + ")"
                     + " LOG ON ("
                     + " NAME = " + strDbName + "_log, "
                     + " FILENAME = '" + strFilePath + strDbName + "_log.ldf'"
-                    + ", SIZE = " + dbPrimaryChange
+                    + ", SIZE = " + strInitSize
                     + ", MAXSIZE = UNLIMITED"
                     + ", FILEGROWTH = 20MB"
                     + ")";
@@ -1831,7 +1828,7 @@ DEALLOCATE CONS_cursor";
                 // skips that step.
                 if (true == file.Exists)
                 {
-                    strRes = DbLocals.ReadFileTostring(GetDbScriptsPath() + strSqlFilePath);
+                    strRes = DbLocals.ReadFileToString(GetDbScriptsPath() + strSqlFilePath);
                 }
             }
             catch (Exception ex)
@@ -1975,7 +1972,7 @@ DEALLOCATE CONS_cursor";
                     nStart = strVersion.IndexOf(strVerMinor, nStart + strVerMajor.Length);
                     if (nStart > 0)
                     {
-                        nStart += strVerMinor.ToString().Length;
+                        nStart += strVerMinor.Length;
                         nEnd = strVersion.IndexOf(DbLocals.SINGLE_SPACE_STRING,
                             nStart);
                         return (int.Parse(strVersion.Substring(nStart, (nEnd - nStart))));

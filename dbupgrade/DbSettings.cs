@@ -277,17 +277,17 @@ namespace dbupgrade
 		/// </summary>
 		public virtual void SetABMLogin(string strName)
 		{
-			int nLen = 0;
+			int nIndex = 0;
 			this.ABMLogin = strName;
 			// The domain is only split off when the backslash is past position 0. "CORP\jsmith"
 			// gives domain "CORP" and user "jsmith", while "\jsmith" is kept as a plain name. A
 			// null name throws here, after ABMLogin has already been set. A later plain name
 			// clears the earlier domain values.
-			if( (nLen = strName.IndexOf(@"\", 0)) > 0 ) 
+			if( (nIndex = strName.IndexOf(@"\", 0)) > 0 ) 
 			{
 				m_bDomainUser	 = true;
-				m_strDomainName  = strName.Substring(0, nLen);
-				m_strDomainUserName = strName.Substring(nLen+1);
+				m_strDomainName  = strName.Substring(0, nIndex);
+				m_strDomainUserName = strName.Substring(nIndex+1);
 			}
 			else
 			{
@@ -1387,7 +1387,7 @@ namespace dbupgrade
 
 			try  
 			{	
-				strQuery = DbLocals.ReadFileTostring( strFilePath );
+				strQuery = DbLocals.ReadFileToString( strFilePath );
 				// Every GO terminator becomes a space, so the whole file goes to the server as one
 				// batch. Statements that must start a batch cannot appear after the first one.
 				strQuery = strQuery.Replace( DbLocals.SQLSCRIPT_SQL_STATEMENT_TERMINATOR_GO, DbLocals.SINGLE_SPACE_STRING );
@@ -1566,7 +1566,7 @@ namespace dbupgrade
 		/// <returns></returns>
 		private string GetDataFilePath()
 		{
-			string strDataSetPath = string.Empty;
+			string strDataFilePath = string.Empty;
 			try
 			{
 				// This takes the path of master's data file up to "master.mdf". For example,
@@ -1589,7 +1589,7 @@ namespace dbupgrade
 							{
 								// Only the first row is used. With no rows, the path stays empty
 								// and the files are named relative to the server's working folder.
-								strDataSetPath = rdr.GetString(0);
+								strDataFilePath = rdr.GetString(0);
 								break;
 							}
 						}
@@ -1601,7 +1601,7 @@ namespace dbupgrade
 				throw ex;
 			}
 
-			return strDataSetPath;
+			return strDataFilePath;
 		}
 		#endregion Private Functions
 

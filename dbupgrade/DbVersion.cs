@@ -16,14 +16,10 @@ namespace dbupgrade
 			verMajor = 0;
 			verMinor = 0;
 		}
-		/// <summary>
-		/// The first argument becomes the major version and the second the minor, whatever the
-		/// parameter names say.
-		/// </summary>
-		public DbVersion(int minor, int major)
+		public DbVersion(int major, int minor)
 		{
-			verMajor = minor;
-			verMinor = major;
+			verMajor = major;
+			verMinor = minor;
 		}
 
 		//Operators
@@ -43,7 +39,7 @@ namespace dbupgrade
 		}
 		/// <summary>
 		/// Only the minor parts are compared when c1's major is less than or equal to c2's. For
-		/// example, 1.5 &gt; 2.3 is true and 3.0 &gt; 2.9 is false. IsnewerThan gives the ordinary
+		/// example, 1.5 &gt; 2.3 is true and 3.0 &gt; 2.9 is false. IsNewerThan gives the ordinary
 		/// ordering.
 		/// </summary>
 		public static bool operator > (DbVersion c1, DbVersion c2)
@@ -104,7 +100,7 @@ namespace dbupgrade
 			return ((verMajor < theVersion.GetMajor()) ||
 				(verMajor == theVersion.GetMajor() && verMinor < theVersion.GetMinor()));
 		}
-		public bool IsnewerThan(DbVersion theVersion)
+		public bool IsNewerThan(DbVersion theVersion)
 		{
 			return ((verMajor > theVersion.GetMajor()) ||
 				(verMajor == theVersion.GetMajor() && verMinor > theVersion.GetMinor()));
@@ -147,7 +143,7 @@ namespace dbupgrade
 			DbVersion baseVer = new DbVersion();
 			baseVer.SetVersion(DbLocals.DB_MIN_VERSION_MAJOR, 
 								DbLocals.DB_MIN_VERSION_MINOR);
-			return (IsEqual(baseVer) || IsnewerThan(baseVer));
+			return (IsEqual(baseVer) || IsNewerThan(baseVer));
 		}
 		/// <summary>
 		/// The comparison is strict: a version equal to the no-scorecard version reports no
@@ -158,7 +154,7 @@ namespace dbupgrade
 			DbVersion score = new DbVersion();
 			score.SetVersion(DbLocals.DB_NOSCORE_VERSION_MAJOR, 
                         DbLocals.DB_NOSCORE_VERSION_MINOR);
-			return IsnewerThan(score);
+			return IsNewerThan(score);
 		}
 	}
 }
