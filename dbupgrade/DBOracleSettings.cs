@@ -211,19 +211,19 @@ namespace dbupgrade
         public override bool ValidateABMDbName(DbLocals.EDbCategory eType)
         {
             string strMsg = String.Empty;
-            string DbName = String.Empty;
+            string strDbName = String.Empty;
             if (eType == DbLocals.EDbCategory.eDbAdmin)
             {
-                DbName = this.AdminDbName;
-                strMsg = DbLocals.ERR_STR_INVALID_ABM_SCHEMA_NAME.Replace("<<>>", DbName);
+                strDbName = this.AdminDbName;
+                strMsg = DbLocals.ERR_STR_INVALID_ABM_SCHEMA_NAME.Replace("<<>>", strDbName);
             }
             else
             {
-                DbName = this.ModelDbName;
-                strMsg = DbLocals.ERR_STR_INVALID_ABM_SCHEMA_NAME.Replace("<<>>", DbName);
+                strDbName = this.ModelDbName;
+                strMsg = DbLocals.ERR_STR_INVALID_ABM_SCHEMA_NAME.Replace("<<>>", strDbName);
             }
 
-            if (DbName.Length <= 0)
+            if (strDbName.Length <= 0)
             {
                 throw (new DbSetupException(strMsg));
             }
@@ -250,7 +250,7 @@ namespace dbupgrade
         /// </summary>
         public override void TestForRequiredPrivileges()
         {
-            bool bFlag = false;
+            bool bMissing = false;
             int iCount = 0;
             string strError = String.Empty;
             string[] strRequiredPrivileges =   {"ALTER ANY PROCEDURE", "ALTER ANY SEQUENCE", "ALTER ANY TABLE", "ALTER ANY TRIGGER",
@@ -288,37 +288,37 @@ namespace dbupgrade
                 if (iCount > 0)
                 {
                     strError = "The following System Privileges are missing for SAS ABM Schema: ";
-                    bool bFlag1 = false;
+                    bool bGranted = false;
                     for (int i = 0; i < strRequiredPrivileges.Length; i++)
                     {
-                        bFlag1 = false;
+                        bGranted = false;
                         for (int j = 0; j < iCount; j++)
                         {
                             if (strRequiredPrivileges[i] == strSessionPrivileges[j])
                             {
-                                bFlag1 = true;
+                                bGranted = true;
                                 break;
                             }
                         }
-                        if (!bFlag1)
+                        if (!bGranted)
                         {
-                            // bFlag tells both whether a comma is needed and whether anything is
+                            // bMissing tells both whether a comma is needed and whether anything is
                             // missing. For example, with two privileges missing the message ends
                             // "ALTER ANY TABLE, QUERY REWRITE".
-                            if (bFlag == true)
+                            if (bMissing == true)
                                 strError += ", ";
                             strError += strRequiredPrivileges[i];
-                            bFlag = true;
+                            bMissing = true;
                         }
                     }
                 }
                 else
                 {
-                    bFlag = true;
+                    bMissing = true;
                     strError = "All the required System Privileges are missing for SAS ABM Schema";
                 }
 
-                if (bFlag == true)
+                if (bMissing == true)
                 {
                     throw (new DbSetupException(strError));
                 }
@@ -629,13 +629,13 @@ namespace dbupgrade
         internal void WriteDbSetupConfigToFile(string strDbSetupConfig)
         {
             string strDbSetupConfigFile = DbLocals.GetDbScriptsPath(DbLocals.DB_ORACLE) + DbLocals.DB_ORACLE + DbLocals.CONFIG_FILE_NAME;
-            FileInfo argConfigFile = new FileInfo(strDbSetupConfigFile);
+            FileInfo oConfigFile = new FileInfo(strDbSetupConfigFile);
             try
             {
 
-                if (argConfigFile.Exists)
+                if (oConfigFile.Exists)
                 {
-                    argConfigFile.Delete();
+                    oConfigFile.Delete();
                 }
                 // Using block is used to dispose writer automatically when does of block reached
                 using (StreamWriter fsOutput = new StreamWriter(strDbSetupConfigFile,

@@ -79,13 +79,13 @@ namespace dbupgrade
         internal void WriteDbSetupConfigToFile(string strDbSetupConfig)
         {
             string strDbSetupConfigFile = DbLocals.GetDbScriptsPath(DbLocals.DB_NAME_SQLSERVER) + DbLocals.DB_NAME_SQLSERVER + DbLocals.CONFIG_FILE_NAME;
-            FileInfo argConfigFile = new FileInfo(strDbSetupConfigFile);
+            FileInfo oConfigFile = new FileInfo(strDbSetupConfigFile);
             try
             {
 
-                if (argConfigFile.Exists)
+                if (oConfigFile.Exists)
                 {
-                    argConfigFile.Delete();
+                    oConfigFile.Delete();
                 }
                 // Using block is used to dispose writer automatically when does of block reached
                 using (StreamWriter fsOutput = new StreamWriter(strDbSetupConfigFile,
