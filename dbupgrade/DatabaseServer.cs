@@ -183,8 +183,8 @@ namespace dbupgrade
                         databaseVersion.GetMinor() >= DbLocals.DB_USER_MIGRATE_VERSION)
                     {
                         parentWindow.AppendStatus(DbLocals.MSG_MIGRATING_USERS);
-                        MigrateUsers migrateUsers = new MigrateUsers(parentWindow, GetDbSettings());
-                        migrateUsers.Start(metaServer);
+                        MigrateUsers migration = new MigrateUsers(parentWindow, GetDbSettings());
+                        migration.Start(metaServer);
                     }
                     else
                     {
@@ -687,14 +687,14 @@ namespace dbupgrade
 			// Adjust for the banner displayed on the parent window.
 			Height = Height + 5;
 			// The repository and domain combos stay disabled until a metadata connection succeeds.
-			EnableMedatadataControls(false);
+			EnableMetadataControls(false);
 
             // The ABM user box is never shown. Its fields are filled only from the server login
             // and from the loaded settings.
             groupBox4.Enabled = false;
             groupBox4.Visible = false;
 
-            FillDBServerNames();
+            FillDbTypes();
         }
 
 		/// <summary>
@@ -728,15 +728,14 @@ namespace dbupgrade
 			return m_oDb;
 		}
 
-		private void FillDBServerNames()
+		private void FillDbTypes()
 		{
 			cmbDbType.Items.Add(DbLocals.DB_ORACLE);
 			cmbDbType.Items.Add(DbLocals.DB_NAME_SQLSERVER);
 
 			// SQL Server is selected by default. If it is not found, the first entry, Oracle, is
 			// used. Setting SelectedIndex fires cmbDbType_SelectedIndexChanged, which runs Init.
-			int nIndex = 0;
-			nIndex = cmbDbType.FindString(DbLocals.DB_NAME_SQLSERVER);
+			int nIndex = cmbDbType.FindString(DbLocals.DB_NAME_SQLSERVER);
 
 			if (nIndex < 0)
 			{
@@ -1027,7 +1026,7 @@ namespace dbupgrade
 
 					if (upgradeCubeConfigurations)
 					{
-						UpgradeCubeConfiguraions();
+						UpgradeCubeConfigurations();
 
                         // only drop cube entries if we are using SAS OLAP and NOT SSAS
                         if (metaServer != null && metaServer.AreWeUsingSASOLAP()) {
@@ -1094,7 +1093,7 @@ namespace dbupgrade
 			}
 		}
 
-		private void EnableMedatadataControls(Boolean bEnable)
+		private void EnableMetadataControls(Boolean bEnable)
 		{
 			RepositoryLbl.Enabled = bEnable;
 			RepositoryCombo.Enabled = bEnable;
@@ -1109,7 +1108,7 @@ namespace dbupgrade
 
 		private void MetaConnect() 
         {
-			EnableMedatadataControls(false);
+			EnableMetadataControls(false);
 
 			string machineName = MachineName.Text.Trim();
 			string userId = UserId.Text.Trim();
@@ -1153,9 +1152,9 @@ namespace dbupgrade
 				return;
 			}
 
-			// Security level 0 is passed to SasServerDef.
-			int securityLevel = 0;
-			metaServer = new SasMetadataManager(parentWindow, new SasServerDef(machineName, port, securityLevel, userId, password));
+			// Protocol 0 is passed to SasServerDef.
+			int protocol = 0;
+			metaServer = new SasMetadataManager(parentWindow, new SasServerDef(machineName, port, protocol, userId, password));
 
 			// If the connection fails, the repository and domain combos stay disabled, as set
 			// above.
@@ -1251,7 +1250,7 @@ namespace dbupgrade
         /// definition layout. Errors are shown to the user and swallowed, so the rest of RunDbSetup
         /// carries on even if this conversion fails.
         /// </summary>
-        private void UpgradeCubeConfiguraions() {
+        private void UpgradeCubeConfigurations() {
 
             #region constants
             const string ssasTag = "SSAS";
@@ -1345,9 +1344,9 @@ namespace dbupgrade
                     {
                         XmlNodeList filterList = root.GetElementsByTagName(filterTagName);
                         int x = 1;
-                        foreach (object filterNode in filterList)
+                        foreach (XmlElement filterNode in filterList)
                         {
-                            ((XmlElement)filterNode).SetAttribute(idAttribute, x.ToString());
+                            filterNode.SetAttribute(idAttribute, x.ToString());
                             x++;
                         }
                     }
@@ -1380,7 +1379,7 @@ namespace dbupgrade
             MetadataGroup.Enabled = migrateUsers.Checked;
         }
 
-        public Boolean UpgratingDatabase { get { return upgradeDB.Checked; } }
+        public Boolean UpgradingDatabase { get { return upgradeDB.Checked; } }
 
         private System.Windows.Forms.GroupBox grpUpgradeChoice;
         private RadioButton migrateUsers;

@@ -210,7 +210,7 @@ namespace dbupgrade
                 {
                     // Negated so that operational role 2 finds the built-in group under key -2
                     // from GetGroupsFromDatabase.
-                    int groupId = 0 - Int32.Parse(oRS[0].ToString());
+                    int groupId = -Int32.Parse(oRS[0].ToString());
                     int userId = Int32.Parse(oRS[1].ToString());
                     ((GroupInfo)abmGroups[groupId]).listABMUserIds.Add(userId);
                     if (abmUsers.Contains(userId))
@@ -230,19 +230,19 @@ namespace dbupgrade
 
         private void UpdateModelDatabase()
         {
-            OleDbConnection m_modelConn = null;
+            OleDbConnection oModelConn = null;
             try
             {
-                m_modelConn = new OleDbConnection();
-                m_modelConn.ConnectionString = m_csModelConnection;
-                m_modelConn.Open();
+                oModelConn = new OleDbConnection();
+                oModelConn.ConnectionString = m_csModelConnection;
+                oModelConn.Open();
 
                 // The parameters are positional ("?"), so the new id must be added before the old
                 // id.
                 string updatePermissions = "update WorkspacePermissions set GroupId = ? where GroupId = ?";
                 string updateWorkspaceNodes = "update WorkspaceNode set UserId = ? where UserId = ?";
                 OleDbCommand cmd = new OleDbCommand();
-                cmd.Connection = m_modelConn;
+                cmd.Connection = oModelConn;
 
                 foreach (System.Collections.DictionaryEntry entry in abmGroups)
                 {
@@ -280,9 +280,9 @@ namespace dbupgrade
             }
             finally
             {
-                if (m_modelConn != null)
+                if (oModelConn != null)
                 {
-                    m_modelConn.Close();
+                    oModelConn.Close();
                 }
             }
         }

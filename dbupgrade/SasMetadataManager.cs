@@ -218,7 +218,7 @@ namespace dbupgrade
 				// Role keys are the ABMOperationalRole values and their groups are stored under
 				// the negated value, so eRoleAdmin (1) looks up abmGroups[-1]. A missing group
 				// makes groupInfo null and throws here.
-				GroupInfo groupInfo = (GroupInfo) abmGroups[0 - (int)eRole];
+				GroupInfo groupInfo = (GroupInfo) abmGroups[-(int)eRole];
 				RoleInfo roleInfo = (RoleInfo) item.Value;
 				roleInfo.metaRoleId = GetRoleId(eRole, roleInfo.roleName, groupInfo.metaGroupId);
 			}

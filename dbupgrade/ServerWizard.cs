@@ -123,7 +123,7 @@ namespace dbupgrade
 			if (page.OnCancel() != 1)
 				return;
 
-			string strQuestion = page.UpgratingDatabase ? Global.CONFIRM_USER_CANCEL_DB : Global.CONFIRM_USER_CANCEL_UM;
+			string strQuestion = page.UpgradingDatabase ? Global.CONFIRM_USER_CANCEL_DB : Global.CONFIRM_USER_CANCEL_UM;
 			if (ShowMessage(strQuestion, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 			{
 				Close();
