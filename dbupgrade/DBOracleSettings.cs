@@ -771,21 +771,21 @@ namespace dbupgrade
                                 //Banner: "Oracle Database 12c Enterprise Edition Release 12.1.0.1.0 - 64bit Production
                                 //With the Partitioning, OLAP, Advanced Analytics and Real Application Testing options"
                                 int iIndex = 0;
-                                int iIndex_2 = 0;
+                                int iDotIndex = 0;
                                 string strBanner = oRdr.GetString(0);
 
                                 // The first dot in the whole banner must come after "Release ". A
                                 // dot earlier in the banner would make iIndex not less than
-                                // iIndex_2 and leave the version at 0.
-                                iIndex_2 = strBanner.IndexOf(".");
-                                if ((iIndex_2 > 0) && (iIndex_2 <= strBanner.Length))
+                                // iDotIndex and leave the version at 0.
+                                iDotIndex = strBanner.IndexOf(".");
+                                if ((iDotIndex > 0) && (iDotIndex <= strBanner.Length))
                                 {
                                     iIndex = strBanner.IndexOf("Release ");
                                     if ((iIndex > 0) && (iIndex <= strBanner.Length))
                                     {
                                         iIndex = iIndex + "Release ".Length;
-                                        if (iIndex < iIndex_2)
-                                            iMajorVersion = Int32.Parse(strBanner.Substring(iIndex, iIndex_2 - iIndex));
+                                        if (iIndex < iDotIndex)
+                                            iMajorVersion = Int32.Parse(strBanner.Substring(iIndex, iDotIndex - iIndex));
                                     }
                                 }
                             }

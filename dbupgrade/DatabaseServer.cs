@@ -18,8 +18,8 @@ namespace dbupgrade
 	{
 		private System.ComponentModel.Container components;
 		private string csPageName = Global.DB_UPGRADE_TITLE;
-		private string txtABMSchema = "";
-		private string txtABMSchemaPwd = "";
+		private string strABMSchema = "";
+		private string strABMSchemaPwd = "";
 		private ServerWizard parentWindow;
 		private System.Windows.Forms.GroupBox OracleGroup;
 		internal System.Windows.Forms.GroupBox GroupBox1;
@@ -804,7 +804,7 @@ namespace dbupgrade
 
                 txtDbLoginName.Text = GetDbSettings().ServerLogin.ToUpper();
 				txtDbLoginPwd.Text = GetDbSettings().ServerLoginPwd;
-				txtABMSchema = GetDbSettings().GetABMSchema().ToUpper();
+				strABMSchema = GetDbSettings().GetABMSchema().ToUpper();
 
 				if (GetDbSettings().UseCurrentWinLogin == true)
 				{
@@ -812,8 +812,8 @@ namespace dbupgrade
 				}
 
 				// Load the ABM specific settings.
-				txtABMSchema = txtDbLoginName.Text;
-				txtABMSchemaPwd = txtDbLoginPwd.Text;
+				strABMSchema = txtDbLoginName.Text;
+				strABMSchemaPwd = txtDbLoginPwd.Text;
 			}
 		}
 
@@ -926,8 +926,8 @@ namespace dbupgrade
 				// schema and its password.
 				if (cmbDbType.Text == DbLocals.DB_ORACLE)
 				{
-					txtABMSchema = txtDbLoginName.Text;
-					txtABMSchemaPwd = txtDbLoginPwd.Text;
+					strABMSchema = txtDbLoginName.Text;
+					strABMSchemaPwd = txtDbLoginPwd.Text;
 					GetDbSettings().SetServerName(txtDbServerName.Text.ToUpper());
 					GetDbSettings().SetAlias(txtDbServerName.Text.ToUpper());
 
@@ -935,8 +935,8 @@ namespace dbupgrade
 					GetDbSettings().UseServerLogin = true;
 					GetDbSettings().ServerLogin = txtDbLoginName.Text.ToUpper();
 					GetDbSettings().ServerLoginPwd = txtDbLoginPwd.Text;
-					GetDbSettings().SetABMSchema(txtABMSchema.ToUpper());
-					GetDbSettings().SetABMSchemaPwd(txtABMSchemaPwd);
+					GetDbSettings().SetABMSchema(strABMSchema.ToUpper());
+					GetDbSettings().SetABMSchemaPwd(strABMSchemaPwd);
 
 					// The AB Core Account must be able to login to the database and
 					// be dba for the database so that we can check for the database existence.
@@ -1067,7 +1067,7 @@ namespace dbupgrade
 		{
 			if (cmbDbType.Text == DbLocals.DB_ORACLE)
 			{
-				txtABMSchema = txtDbLoginName.Text;
+				strABMSchema = txtDbLoginName.Text;
 				return;
 			}
 
@@ -1082,7 +1082,7 @@ namespace dbupgrade
 		{
 			if (cmbDbType.Text == DbLocals.DB_ORACLE)
 			{
-				txtABMSchemaPwd = txtDbLoginPwd.Text;
+				strABMSchemaPwd = txtDbLoginPwd.Text;
 				return;
 			}
 
