@@ -542,7 +542,7 @@ namespace ABMServer.OLAP.SSAS
                 percent_range = 10;
                 percent_boost = 90;
                 i = 0;
-                item_count = to_process.Count; ;
+                item_count = to_process.Count;
                 foreach (Cube cube in to_process)
                 {
                     if (OLAPControl.CommandStatus == "eCmdCancelling") { break; }
